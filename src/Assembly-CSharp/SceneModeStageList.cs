@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
+{
+	public struct StageListData
+	{
+		public bool isShowAD;
+
+		public int minStageIndex;
+
+		public int maxStageIndex;
+
+		public StageListData(int min, int max)
+		{
+			this.isShowAD = false;
+			this.minStageIndex = min;
+			this.maxStageIndex = max;
+		}
+
+		public StageListData(bool showAD)
+		{
+			this.isShowAD = true;
+			this.minStageIndex = 0;
+			this.maxStageIndex = 0;
+		}
+	}
+
+	public UnityEngine.GameObject m_objThemeExplain;
+
+	public DifficultyStar m_difficultyStarCount;
+
+	public UnityEngine.UI.Text m_textBlockCount;
+
+	public UnityEngine.UI.Text m_textRewardValue;
+
+	public Custom_Scrollrect m_scroll;
+
+	public StageListItem m_scrollItem;
+
+	public ThemeData m_themeData;
+
+	private List<StageListData> m_listStageListData = new List<StageListData>();
+
+	private UnityEngine.Events.UnityAction<StageData> m_actionSelectStage;
+
+	private UnityEngine.Coroutine m_coroutineThemeInfo;
+
+	public void Init(UnityEngine.Events.UnityAction<StageData> actionSelectStage)
+	{
+		this.m_actionSelectStage = actionSelectStage;
+		this.m_scroll.Set_Controller(this, true);
+	}
+
+	public void SetData()
+	{
+		this.m_themeData = Singleton<DataManager>.Instance.stage.m_selectThemeData;
+		this.SetStageListData();
+		this.m_scroll.ReloadData();
+		this.m_scroll.JumpToDataIndex(this.GetScrollPositionIndex(), false, EasingCurve.TweenType.immediate, 0f, null);
+
+		this.SetThemeInfo();
+		this.m_objThemeExplain.SetActive(false);
+		this.m_objThemeExplain.SetActive(true);
+	}
+
+	private void SetStageListData()
+	{
+		this.m_listStageListData.Clear();
+
+		int num = (this.m_themeData == null) ? 0 : ((this.m_themeData.stages.Length - 1) / 4 + 1);
+
+		for (int i = 0; i < num; i++)
+		{
+			int min = 4 * i;
+			int max = (min + 3 < this.m_themeData.stages.Length) ? (min + 3) : (this.m_themeData.stages.Length - 1);
+			this.m_listStageListData.Add(new StageListData(min, max));
+		}
+
+		this.m_listStageListData.Insert(this.GetInsertADIndex(), new StageListData(true));
+	}
+
+	private int GetInsertADIndex()
+	{
+		int num = this.m_themeData.GetLastOpenStage().index - 1;
+		return num / 4;
+	}
+
+	private int GetScrollPositionIndex()
+	{
+		int index = this.m_themeData.GetLastOpenStage().index - 1;
+		int num = index / 4 - 1;
+
+		if (num < 0)
+		{
+			num = 0;
+		}
+
+		if (num > this.m_listStageListData.Count - 1 - 4)
+		{
+			num = this.m_listStageListData.Count - 1 - 4;
+		}
+
+		return num;
+	}
+
+	private void SetThemeInfo()
+	{
+		if (this.m_themeData == null)
+		{
+			return;
+		}
+
+		this.m_difficultyStarCount.SetData(this.m_themeData.themeInfo.difficulty);
+		this.m_textBlockCount.text = string.Format("{0} to {1}", this.m_themeData.themeInfo.minBlock, this.m_themeData.themeInfo.maxBlock);
+		this.m_textRewardValue.text = this.GetRewardText();
+	}
+
+	private string GetRewardText()
+	{
+		SkinPieceData pieceSkinByThemeIndex = Singleton<DataManager>.Instance.skin.GetPieceSkinByThemeIndex(this.m_themeData.index);
+		SoundData soundDataByThemeIndex = Singleton<DataManager>.Instance.sound.GetSoundDataByThemeIndex(this.m_themeData.index);
+
+		if (pieceSkinByThemeIndex != null && soundDataByThemeIndex != null)
+		{
+			return string.Format("{0} Sound & {1} Skin", soundDataByThemeIndex.m_tableSoundData.sound, pieceSkinByThemeIndex.m_tableSkinData.skin);
+		}
+		else if (pieceSkinByThemeIndex != null)
+		{
+			return string.Format("{0} Skin", pieceSkinByThemeIndex.m_tableSkinData.skin);
+		}
+		else if (soundDataByThemeIndex != null)
+		{
+			return string.Format("{0} Sound", soundDataByThemeIndex.m_tableSoundData.sound);
+		}
+
+		return string.Empty;
+	}
+
+	public int Custom_Scrollrect_GetItemCount(Custom_Scrollrect scroller)
+	{
+		return this.m_listStageListData.Count;
+	}
+
+	public float Custom_Scrollrect_GetItemSize(Custom_Scrollrect scroller, int dataIndex)
+	{
+		return 120f;
+	}
+
+	public Custom_Scrollrect_Item GetItem(Custom_Scrollrect scroller, int dataIndex, int cellIndex)
+	{
+		StageListItem stageListItem = scroller.Add_Item(this.m_scrollItem) as StageListItem;
+		return stageListItem;
+	}
+}

@@ -1,0 +1,7 @@
+public class DailyMissionStageData
+{
+	public int index;
+
+	public TableDailyMission m_tableData;
+	public SaveDailyMissionStageData m_saveData;
+}

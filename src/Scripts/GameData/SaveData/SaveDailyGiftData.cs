@@ -1,0 +1,6 @@
+public class SaveDailyGiftData 
+{
+	public bool m_isEnableReward;
+
+	public SaveDailyGiftData() { }
+}
