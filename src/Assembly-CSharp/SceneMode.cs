@@ -110,7 +110,7 @@ public class SceneMode : SceneBase
 		this.BackLobby();
 	}
 
-	private void CallBackSelectStage(StageData selectStage)
+	public static void CallBackSelectStage(StageData selectStage)
 	{
 		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
 

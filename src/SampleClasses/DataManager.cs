@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System.Xml.Serialization;
-using SampleClass;
 using UnityEngine.Purchasing;
 
 public partial class DataManager : Singleton<DataManager>

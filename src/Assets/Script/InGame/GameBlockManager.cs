@@ -90,7 +90,7 @@ public class GameBlockManager : MonoBehaviour {
 	{
 		int imax = m_listBlocks.Count;
 		for (int i = 0; i < imax; ++i) {
-			if (m_listBlocks [i].m_blockState == BLOCK_STATE.WAIT) {
+			if (m_listBlocks [i].m_blockState == BLOCK_STATE.SELECTED) {
 				PutBlockToWait (m_listBlocks [i].GetBlockIndex);
 				HideShadowBlock (m_listShadowBlocks [i]);				
 			}
@@ -205,7 +205,7 @@ public class GameBlockManager : MonoBehaviour {
 		if (Singleton<DataManager>.Instance.ingame.gameState != INGAME_STATE.PLAYING
 			&& Singleton<DataManager>.Instance.ingame.gameState != INGAME_STATE.ALL_HINT_EFFECT)
 			return;
-		if (block.m_blockState != BLOCK_STATE.WAIT)
+		if (block.m_blockState != BLOCK_STATE.SELECTED)
 			return;
 
 		int posiX;
@@ -221,7 +221,7 @@ public class GameBlockManager : MonoBehaviour {
 		if (Singleton<DataManager>.Instance.ingame.gameState != INGAME_STATE.PLAYING
 			&& Singleton<DataManager>.Instance.ingame.gameState != INGAME_STATE.ALL_HINT_EFFECT)
 			return;
-		if (block.m_blockState != BLOCK_STATE.WAIT)
+		if (block.m_blockState != BLOCK_STATE.SELECTED)
 			return;
 
 		int posiX;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using DragBlock;
 
 public class Tutorial : MonoBehaviour
 {
@@ -147,7 +146,7 @@ public class Tutorial : MonoBehaviour
             return;
         }
 
-        if (block.m_blockState != BLOCK_STATE.SELECT_BLOCK)
+        if (block.m_blockState != BLOCK_STATE.SELECTED)
         {
             return;
         }
@@ -175,7 +174,7 @@ public class Tutorial : MonoBehaviour
             return;
         }
 
-        if (block.m_blockState != BLOCK_STATE.SELECT_BLOCK)
+        if (block.m_blockState != BLOCK_STATE.SELECTED)
         {
             return;
         }

@@ -27,6 +27,7 @@ public class SceneSetting : SceneBase
     public Button m_btnLanguage;
     
     public Button m_btnCS;
+    public Button m_btnTutorial;
 
     public Image m_imgSFXOnOff;
 
@@ -124,6 +125,7 @@ public class SceneSetting : SceneBase
         m_btnLoadGame.onClick.AddListener(OnClickLoadCloud);
         m_btnLanguage.onClick.AddListener(OnClickLanguage);
         m_btnCS.onClick.AddListener(OnClickCS);
+        m_btnTutorial.onClick.AddListener(OnClickTutorial);
     }
 
     void RemoveButtonEvent()
@@ -137,6 +139,7 @@ public class SceneSetting : SceneBase
         m_btnLoadGame.onClick.RemoveListener(OnClickLoadCloud);
         m_btnLanguage.onClick.RemoveListener(OnClickLanguage);
         m_btnCS.onClick.RemoveListener(OnClickCS);
+        m_btnTutorial.onClick.RemoveListener(OnClickTutorial);
     }
 
     void Close()
@@ -212,6 +215,7 @@ public class SceneSetting : SceneBase
     void OnClickTutorial()
     {
         SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
+        UIManager.Instance.OpenPopup<PopupGameGuide>();
     }
 
     void ChangeOnOff()

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
+public class SceneStage : SceneBase, ICustom_Scrollrect
 {
 	public struct StageListData
 	{
@@ -8,6 +8,8 @@ public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
 		public int minStageIndex;
 
 		public int maxStageIndex;
+
+		public GameBoostInHouseData inhouseData;
 
 		public StageListData(int min, int max)
 		{
@@ -36,6 +38,8 @@ public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
 
 	public StageListItem m_scrollItem;
 
+	public UnityEngine.UI.Button m_btnBack;
+
 	public ThemeData m_themeData;
 
 	private List<StageListData> m_listStageListData = new List<StageListData>();
@@ -43,6 +47,34 @@ public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
 	private UnityEngine.Events.UnityAction<StageData> m_actionSelectStage;
 
 	private UnityEngine.Coroutine m_coroutineThemeInfo;
+
+	public override void AndroidBackKey()
+	{
+		if (MonoSingleTon<UIManager>.Instance.m_fade_type != UIManager.FADE_TYPE.FADE_NONE)
+		{
+			return;
+		}
+
+		base.AndroidBackKey();
+		MonoSingleTon<UIManager>.Instance.OepnSceneClosePreScene<SceneMode>(null, null);
+	}
+
+	private void Awake()
+	{
+		this.Init(new UnityEngine.Events.UnityAction<StageData>(SceneMode.CallBackSelectStage));
+		this.m_btnBack.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+	}
+
+	private void OnEnable()
+	{
+		this.SetData();
+	}
+
+	private void OnClickBack()
+	{
+		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.CANCEL);
+		this.AndroidBackKey();
+	}
 
 	public void Init(UnityEngine.Events.UnityAction<StageData> actionSelectStage)
 	{
@@ -75,7 +107,7 @@ public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
 			this.m_listStageListData.Add(new StageListData(min, max));
 		}
 
-		this.m_listStageListData.Insert(this.GetInsertADIndex(), new StageListData(true));
+		this.m_listStageListData.Insert(this.GetInsertADIndex(), new StageListData(true) { inhouseData = Singleton<DataManager>.Instance.gameboost.GetRandomInhouseData() });
 	}
 
 	private int GetInsertADIndex()
@@ -148,6 +180,7 @@ public class SceneModeStageList : UnityEngine.MonoBehaviour, ICustom_Scrollrect
 	public Custom_Scrollrect_Item GetItem(Custom_Scrollrect scroller, int dataIndex, int cellIndex)
 	{
 		StageListItem stageListItem = scroller.Add_Item(this.m_scrollItem) as StageListItem;
+		stageListItem.SetData(this.m_listStageListData[dataIndex], this.m_actionSelectStage);
 		return stageListItem;
 	}
 }

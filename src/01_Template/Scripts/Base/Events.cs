@@ -1,0 +1,7 @@
+using UnityEngine.Events;
+
+public class EventVoid : UnityEvent { }
+
+public class EventInteger : UnityEvent<int> { }
+
+public class EventBool : UnityEvent<bool> { }

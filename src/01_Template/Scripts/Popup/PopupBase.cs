@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PopupBase : MonoBehaviour
+{
+    public virtual void AndroidBackKey()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SceneBase : MonoBehaviour
+{
+    public virtual void AndroidBackKey()
+    {
+    }
+}

@@ -1,0 +1,125 @@
+public enum MODE_TYPE
+{
+	FANTASY = 1,
+	CHALLENGE,
+	GENIUS,
+}
+
+public enum GAME_TYPE
+{
+	NONE,
+	NORMAL,
+	DAILY_MISSION,
+}
+
+public enum INGAME_STATE
+{
+	NONE,
+	START_GAME_EFFECT,
+	PLAYING,
+	ALL_HINT_EFFECT,
+	END_GAME_EFFECT,
+	RESULT_CLEAR_STAGE,
+	RESULT_REWARD_HINT,
+	RESULT_REWARD_SKIN,
+	RESULT_REWARD_SOUND,
+	RESULT_CLEAR_THEME,
+	REUSLT_DAILY_MISSION_COMPLETE,
+}
+
+public enum DAILY_MISSION_TYPE
+{
+	EASY = 1,
+	NORMAL,
+	HARD,
+}
+
+public enum DAILY_GIFT_FEELING
+{
+	VERY_GOOD = 1,
+	GOOD,
+	BAD,
+}
+
+// table mypage: index 1..18 is the type, later rows are theme clears
+public enum MYPAGE_TYPE
+{
+	VISIT_SUM = 1,
+	GOOD_SUM = 2,
+	NORMAL_SUM = 3,
+	BAD_SUM = 4,
+	GET_STAR_SUM = 5,
+	USE_STAR_SUM = 6,
+	GET_BLOCK_SUM = 7,
+	PLAY_TIME = 8,
+	VIEW_AD_SUM = 9,
+	DAILY_MISSION_SUM = 10,
+	CLEAR_STAGE = 11,			// from here on: got or not
+	GET_SKIN_ORANGE = 11,
+	GET_SKIN_YELLOW = 12,
+	GET_SKIN_GREEN = 13,
+	GET_SKIN_VIOLET = 14,
+	GET_SOUND_XYLOPHONE = 15,
+	GET_SOUND_PIANO = 16,
+	GET_SOUND_GUITAR = 17,
+	GET_SOUND_ELECTRIC = 18,
+	MYPAGE_END = 19,
+	CLEAR_THEME = 20,
+	REMOVEAD = 21,
+}
+
+// mission gathering index = skin + 7
+public enum SKIN_TYPE
+{
+	NONE = -1,
+	SKYBLUE = 0,
+	ORANGE = 1,
+	YELLOW = 2,
+	GREEN = 3,
+	VIOLET = 4,
+	MAX = 5,
+}
+
+// mission gathering index = sound + 11
+public enum SOUND_TYPE
+{
+	PANPIPES = 0,
+	XYLOPHONE = 1,
+	PIANO = 2,
+	GUITAR = 3,
+	ELECTRIC = 4,
+}
+
+public enum NOTICE_COMMOM_TYPE
+{
+	OK,
+	YES_NO,
+}
+
+public enum MAP_TILE_TYPE
+{
+	EMPTY,
+	ENABLE,
+	OBSTACLE_001,
+	OBSTACLE_002,
+}
+
+public enum ROTATE
+{
+	ROTATE_0,
+}
+
+public enum GAMEBOOST_AD_TYPE
+{
+	ADMOB,
+	VUNGLE,
+	APPLOVIN,
+}
+
+public enum BLOCK_STATE
+{
+	PUT_WAIT,
+	SELECTED,
+	PUT_MAP,
+	RESET_BLOCK,
+}

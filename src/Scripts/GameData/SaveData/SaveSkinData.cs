@@ -1,0 +1,7 @@
+public class SaveSkinData 
+{
+	public int index;
+	public bool isGet;
+
+	public SaveSkinData() { }
+}

@@ -1,0 +1,7 @@
+public class SaveSoundData 
+{
+	public int index;
+	public bool isGet;
+
+	public SaveSoundData() { }
+}

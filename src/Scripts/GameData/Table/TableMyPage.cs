@@ -1,0 +1,6 @@
+public class TableMyPage
+{
+	public int index;
+	public int theme;
+	public string translate;
+}
