@@ -81,17 +81,12 @@ public class SceneShop : SceneBase
 		{
 			ShopData data = DataManager.Instance.shop.m_listShop[i];
 			m_arrayTextHint[i].text = string.Format("x{0}", data.hint);
-			m_arrayTextHintPrice[i].text = GetPrice(data);
+			m_arrayTextHintPrice[i].text = data.price.ToString();
 		}
 
-		m_textRemoveADPrice.text = GetPrice(DataManager.Instance.shop.GetShopDataByType(ShopData.SHOP_TYPE.REMOVE_AD));
+		m_textRemoveADPrice.text = DataManager.Instance.shop.GetShopDataByType(ShopData.SHOP_TYPE.REMOVE_AD).price.ToString();
 		m_btnRemoveAD.gameObject.SetActive(!DataManager.Instance.isRemoveAD);
 		m_textShowADHint.text = string.Format("x{0}", DataManager.Instance.shop.GetShopDataByType(ShopData.SHOP_TYPE.SHOW_AD).hint);
-	}
-
-	string GetPrice(ShopData data)
-	{
-		return string.IsNullOrEmpty(data.localPrice) ? data.price.ToString() : data.localPrice;
 	}
 
 	void SetHintCount(int hint)

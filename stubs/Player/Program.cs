@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
 	static void Main(string[] args)
 	{
@@ -25,11 +25,17 @@ static class Program
 			Console.WriteLine("> " + line);
 			if (line == "quit")
 				break;
-			try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
-			catch (Exception e) { Console.WriteLine("exception: " + (e.InnerException ?? e)); }
-			UnityPlayer.RunSeconds(1f);
+			Execute(line);
 		}
 		UnityPlayer.Quit();
+	}
+
+	// one command, then one second of frames (the tests drive the game through this too)
+	public static void Execute(string line)
+	{
+		try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+		catch (Exception e) { Console.WriteLine("exception: " + (e.InnerException ?? e)); }
+		UnityPlayer.RunSeconds(1f);
 	}
 
 	static void Run(string[] cmd)
@@ -50,7 +56,7 @@ static class Program
 	}
 
 	// the active components of every active object, parents before children
-	static IEnumerable<T> Active<T>() => UnityPlayer.RootObjects.SelectMany(o => o.GetComponentsInChildren<T>());
+	public static IEnumerable<T> Active<T>() => UnityPlayer.RootObjects.SelectMany(o => o.GetComponentsInChildren<T>());
 
 	static IEnumerable<Component> Active(string type) => Active<Component>().Where(c => c.GetType().Name == type);
 

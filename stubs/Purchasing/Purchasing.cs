@@ -81,8 +81,9 @@ namespace UnityEngine.Purchasing
 
 			public void InitiatePurchase(string productId)
 			{
-				System.Console.WriteLine($"billing: {productId} {(StandardPurchasingModule.StandInPaid ? "paid" : "unpaid")}");
-				if (!m_products.TryGetValue(productId, out Product product))
+				bool known = m_products.TryGetValue(productId, out Product product);
+				System.Console.WriteLine($"billing: {productId} {(!known ? "unavailable" : StandardPurchasingModule.StandInPaid ? "paid" : "unpaid")}");
+				if (!known)
 				{
 					m_listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable);
 				}

@@ -64,6 +64,6 @@ public class ThemeData
 			}
 		}
 
-		return 0;
+		return stages.Length;
 	}
 }

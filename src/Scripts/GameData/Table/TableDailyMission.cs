@@ -10,6 +10,5 @@ public class TableDailyMission
 
 public class TableDailyMissionInfo
 {
-	public int index;
 	public string translate;
 }

@@ -1,6 +1,5 @@
 public class TableMode
 {
-	public int index;
 	public string translate;
 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -147,7 +148,7 @@ public class GPGSManager
 				ShowNotice("Load the cloud save of " + game.Description + "?\nThe progress on this phone will be replaced.", NOTICE_COMMOM_TYPE.YES_NO, () => {
 					JsonConvert.DeserializeObject<SaveGoogleCloudData>(Encoding.UTF8.GetString(data)).SetData();
 					SetSaveGameData(game);
-					ShowNotice("Loaded from the cloud.", NOTICE_COMMOM_TYPE.OK, null);
+					MonoSingleTon<UIManager>.Instance.StartCoroutine(ShowNoticeNextFrame("Loaded from the cloud."));
 				});
 			});
 		});
@@ -160,6 +161,12 @@ public class GPGSManager
 	private void SetSaveGameData(ISavedGameMetadata game){
 		m_saveGamemeteData = game;
 		m_eventChangeSaveData.Invoke();
+	}
+
+	// the yes/no notice closes itself after its yes action: tell the result once it is closed
+	private IEnumerator ShowNoticeNextFrame(string text){
+		yield return null;
+		ShowNotice(text, NOTICE_COMMOM_TYPE.OK, null);
 	}
 
 	private void ShowNotice(string text, NOTICE_COMMOM_TYPE type, UnityEngine.Events.UnityAction actionYes){
