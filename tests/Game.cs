@@ -24,6 +24,7 @@ public static class Game
 			if (type.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>))
 				b.GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut(); // a new process starts signed out
 		dataDir ??= Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
 		Output = new StringWriter();
 		Console.SetOut(Output);

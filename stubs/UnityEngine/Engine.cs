@@ -51,6 +51,7 @@ namespace UnityEngine
 		internal static string s_nextScene;
 		static readonly Dictionary<(Type, string, string), MethodInfo> s_methods = new Dictionary<(Type, string, string), MethodInfo>();
 		static readonly Stack<Type> s_filling = new Stack<Type>();
+		static readonly List<MonoBehaviour> s_pending = new List<MonoBehaviour>();
 
 		internal class Invocation
 		{
@@ -200,12 +201,20 @@ namespace UnityEngine
 			c.m_gameObject = go;
 			if (c is Behaviour b) b.m_enabled = enabled;
 			go.m_components.Add(c);
+			int mark = s_pending.Count;
 			Fill(c, go);
 			if (c is MonoBehaviour mb)
 			{
 				s_behaviours.Add(mb);
-				if (go.activeInHierarchy) Awake(mb);
-				if (go.activeInHierarchy && mb.m_enabled && !mb.m_destroyed) Call(mb, "OnEnable");
+				if (go.m_placeholder && s_filling.Count > 0) { s_pending.Insert(mark, mb); return c; } // woken after its owner, parents first
+				List<MonoBehaviour> pending = s_pending.GetRange(mark, s_pending.Count - mark);
+				s_pending.RemoveRange(mark, pending.Count);
+				foreach (MonoBehaviour m in pending.Prepend(mb))
+				{
+					if (m != mb && m.m_awoken) continue; // an activation woke it already
+					if (m.gameObject.activeInHierarchy) Awake(m);
+					if (m.gameObject.activeInHierarchy && m.m_enabled && !m.m_destroyed) Call(m, "OnEnable");
+				}
 			}
 			return c;
 		}

@@ -415,6 +415,7 @@ public class IntroScene : MonoBehaviour
 
     private void Awake()
     {
+        termofUse.gameObject.SetActive(false);
         SetLogoSize();
     }
 

@@ -122,13 +122,13 @@ public class ThemeListItem : Custom_Scrollrect_Item
         {
             m_objOpen.SetActive(false);
             m_objComplete.SetActive(false);
-            m_objComplete.SetActive(false);
+            m_objLock.SetActive(false);
             m_objUpdateSoon.SetActive(true);
         }
         else if (m_themeData.isShowClearEffect)
         {
             m_objOpen.SetActive(false);
-            m_objComplete.SetActive(false);
+            m_objLock.SetActive(false);
             m_objComplete.SetActive(true);
             m_objUpdateSoon.SetActive(false);
             m_themeData.isShowClearEffect = false;

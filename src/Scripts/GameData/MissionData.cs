@@ -30,7 +30,7 @@ public class MissionData
         else
         {
             rewardType =
-                (this.m_tableMission.count == this.m_savedMission.currentCount) ?
+                (this.m_tableMission.count <= this.m_savedMission.currentCount) ?
                 (this.m_savedMission.isGetReward == true ?
                  REWARD_TYPE.REWARD_COMPLETE :
                  REWARD_TYPE.REWARD_ENABLE) :

@@ -11,6 +11,10 @@ public class SceneMyPage : SceneBase
     public RectTransform m_rectScrollContent;
 
     public MyPageInfomation m_myPageInfomation;
+
+    public MyPageSkin m_myPageSkin;
+
+    public MyPageSound m_myPageSound;
     
     public Text m_textTitle;
 
