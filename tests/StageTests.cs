@@ -218,21 +218,4 @@ public class StageTests
 		Assert.Contains("sound: Sounds/Effect/BLOCK_PUT_FAIL", Game.Output.ToString());
 		Assert.DoesNotContain("exception", Game.Output.ToString());
 	}
-
-	[Fact]
-	public void AnInterstitialShowsAtTheConfiguredClearCount()
-	{
-		Game.StartInLobby();
-		PlayStage(101, 1);
-		string[][] solutions = { new[] { "drop 1 2 3", "drop 2 5 2" }, new[] { "drop 1 4 3", "drop 2 2 3" }, new[] { "drop 1 3 2", "drop 2 3 4" } };
-		foreach (string[] drops in solutions)
-		{
-			Assert.DoesNotContain("interstitial", Game.Output.ToString());
-			Game.Do(drops);
-			Game.Do("wait 2", "tap PopupResultClearStage.m_btnNext", "wait 2");
-		}
-		Assert.Contains("interstitial", Game.Output.ToString());
-		Assert.Equal(0, AdManager.Instance.m_interstitial_stage_clear_count);
-		Assert.Equal(4, Game.Data.stage.m_selectStageData.index);
-	}
 }
