@@ -48,5 +48,24 @@ public static class Game
 			Program.Execute(line);
 	}
 
+	// from the lobby to a stage, opened by a shortcut, past the tutorials (they have their own test)
+	public static void PlayStage(int theme, int stage)
+	{
+		PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_FIRST, 1);
+		PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_SECOND, 1);
+		ThemeData data = Data.stage.GetThemeDataByIndex(theme);
+		data.saveData.isOpen = true;
+		data.stages[stage - 1].stageSaveData.isOpen = true;
+		Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem#" + (theme - 101) + ".m_btnTheme", "tap StageListItemEntity#" + (stage - 1) + ".m_btnStage", "wait 2");
+	}
+
+	// drops every block of the map where it solves it
+	public static void Solve(TableStage map)
+	{
+		foreach (TableBlock block in map.blocks.Where(b => b.putX >= 0))
+			Do($"drop {block.index} {block.putX} {block.putY}");
+		Do("wait 3");
+	}
+
 	public static T Open<T>() where T : Component => Program.Active<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 }

@@ -10,8 +10,7 @@ public class HintShopTests
 	static SceneInGame Play()
 	{
 		Game.StartInLobby();
-		PlayerPrefs.SetInt("KEY_CLEAR_TUTORIAL_FIRST", 1);
-		Game.Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem.m_btnTheme", "tap StageListItemEntity.m_btnStage", "wait 2");
+		Game.PlayStage(101, 1);
 		return Game.Open<SceneInGame>();
 	}
 

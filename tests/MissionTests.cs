@@ -9,14 +9,6 @@ public class MissionTests
 
 	static SaveDailyMissionEntityData Daily(DAILY_MISSION_TYPE type) => Game.Data.dailyMission.GetDailyMissionDataByType(type).m_saveMissionData;
 
-	// drops every block of the selected daily mission stage where its map puts it
-	static void PlayDailyStage()
-	{
-		foreach (TableBlock block in Game.Data.dailyMission.m_selectDailyGameStage.blocks)
-			Game.Do($"drop {block.index} {block.putX} {block.putY}");
-		Game.Do("wait 3");
-	}
-
 	static string Printed(int from) => Game.Output.ToString().Substring(from);
 
 	[Fact]
@@ -27,13 +19,13 @@ public class MissionTests
 		Game.Do("tap SceneLobby.m_btnDailyMission", "tap DailyMissionItem#0.m_btnDailyMission", "wait 2");
 		for (int stage = 1; stage < 5; stage++)
 		{
-			PlayDailyStage();
+			Game.Solve(Game.Data.dailyMission.m_selectDailyGameStage);
 			Assert.NotNull(Game.Open<PopupDailyMissionClear>());
 			Assert.Equal(hints, Game.Data.hint);
 			Game.Do("tap PopupDailyMissionClear.m_btnNext", "wait 2");
 		}
 		Assert.Equal(105, Game.Data.dailyMission.m_selectDailyMissionStage.index);
-		PlayDailyStage();
+		Game.Solve(Game.Data.dailyMission.m_selectDailyGameStage);
 		Assert.Equal($"x{reward}", Game.Open<PopupDailyMissionFinalClear>().m_textHint.text);
 		Assert.Equal(hints + reward, Game.Data.hint);
 		Assert.Equal(1, Game.Data.mypage.GetMyPageDataByType(MYPAGE_TYPE.DAILY_MISSION_SUM).m_saveMyPageData.count);
@@ -48,7 +40,7 @@ public class MissionTests
 	{
 		Game.StartInLobby();
 		Game.Do("tap SceneLobby.m_btnDailyMission", "tap DailyMissionItem#0.m_btnDailyMission", "wait 2");
-		PlayDailyStage();
+		Game.Solve(Game.Data.dailyMission.m_selectDailyGameStage);
 		Game.Do("tap PopupDailyMissionClear.m_btnLobby", "wait 1", "tap PopupPauseDailyMission.m_btnYes", "wait 1");
 		Assert.NotNull(Game.Open<SceneDailyMission>());
 		Assert.Null(Game.Open<PopupDailyMissionClear>());

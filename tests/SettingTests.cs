@@ -12,14 +12,6 @@ public class SettingTests
 		return Game.Open<SceneSetting>();
 	}
 
-	// theme 101 stage 1, past the tutorials
-	static void PlayFirstStage()
-	{
-		PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_FIRST, 1);
-		PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_SECOND, 1);
-		Game.Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem.m_btnTheme", "tap StageListItemEntity.m_btnStage", "wait 2");
-	}
-
 	static string Notice() => Game.Open<PopupCommonNotice>()?.m_textNotice.text;
 
 	static string OutputSince(int start) => Game.Output.ToString().Substring(start);
@@ -56,7 +48,7 @@ public class SettingTests
 		OpenSettings();
 		Game.Do("tap SceneSetting.m_btnSFX", "tap SceneSetting.m_btnBGM", "tap SceneSetting.m_btnBack");
 		int start = Game.Output.ToString().Length;
-		PlayFirstStage();
+		Game.PlayStage(101, 1);
 		Game.Do("tap SceneInGame.m_btnOption");
 		Assert.DoesNotContain("sound:", OutputSince(start));
 		Assert.NotNull(Game.Open<SceneSetting>());
@@ -121,7 +113,7 @@ public class SettingTests
 	public void AnInterstitialFromTheFirstMediatorComesOnTheThirdNext()
 	{
 		Game.StartInLobby();
-		PlayFirstStage();
+		Game.PlayStage(101, 1);
 		Game.Do("attach TestClear");
 		for (int clear = 1; clear <= 3; clear++)
 		{

@@ -25,17 +25,6 @@ public class StageTests
 		return states;
 	}
 
-	// from the lobby to a stage the shortcut opened, past the tutorials (their own test)
-	static void PlayStage(int theme, int stage)
-	{
-		PlayerPrefs.SetInt("KEY_CLEAR_TUTORIAL_FIRST", 1);
-		PlayerPrefs.SetInt("KEY_CLEAR_TUTORIAL_SECOND", 1);
-		ThemeData data = Game.Data.stage.GetThemeDataByIndex(theme);
-		data.saveData.isOpen = true;
-		data.stages[stage - 1].stageSaveData.isOpen = true;
-		Game.Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem#" + (theme - 101) + ".m_btnTheme", "tap StageListItemEntity#" + (stage - 1) + ".m_btnStage", "wait 2");
-	}
-
 	[Fact]
 	public void ThemeListThenStageListFourARowWithAnAdRowThenAStage()
 	{
@@ -77,7 +66,7 @@ public class StageTests
 	public void AFullBoardEndsTheStageWithItsResultAndOpensTheNext(string tap, System.Type then)
 	{
 		Game.StartInLobby();
-		PlayStage(101, 1);
+		Game.PlayStage(101, 1);
 		List<INGAME_STATE> states = States();
 		int stars = Game.Data.star, blocks = MyPage(MYPAGE_TYPE.GET_BLOCK_SUM);
 		Game.Do("drop 1 0 0");
@@ -139,7 +128,7 @@ public class StageTests
 			stage.stageSaveData.isClear = stage.stageSaveData.isOpen = true;
 		summer.saveData.isClear = true;
 		int stars = Game.Data.star;
-		PlayStage(102, 3);
+		Game.PlayStage(102, 3);
 		Game.Do("drop 1 4 2", "wait 2");
 
 		Assert.NotNull(Game.Open<PopupResultClearTheme>());
@@ -153,7 +142,7 @@ public class StageTests
 	public void EveryTwentyFifthStageHasAHintBonus()
 	{
 		Game.StartInLobby();
-		PlayStage(101, 25);
+		Game.PlayStage(101, 25);
 		Assert.NotNull(Game.Open<PopupEnableHint>());
 		int hints = Game.Data.hint;
 		Game.Do("tap PopupEnableHint.m_btnOK", "drop 1 2 1", "drop 2 4 2", "drop 3 3 4", "drop 4 2 5", "wait 2");
@@ -211,7 +200,7 @@ public class StageTests
 	public void ABlockGoesBackFromAPlaceItCannotTake(params string[] drops)
 	{
 		Game.StartInLobby();
-		PlayStage(102, 3);
+		Game.PlayStage(102, 3);
 		Game.Do(drops);
 		Assert.True(Waiting(1));
 		Assert.True(drops.Length == 1 || OnBoard(2));

@@ -113,10 +113,10 @@ public class StartTests
 		Game.StartInLobby();
 		Game.Data.stage.GetThemeDataByIndex(101).stages[31].stageSaveData.isOpen = true;
 		Game.Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem.m_btnTheme", "tap StageListItemEntity#31.m_btnStage", "wait 2");
-		Solve();
+		Game.Solve(Game.Data.stage.m_selectStageData.GetMapData());
 		Assert.Null(Game.Open<PopupRequestReview>());
 		Game.Do("tap PopupResultClearStage.m_btnNext", "wait 2");
-		Solve();
+		Game.Solve(Game.Data.stage.m_selectStageData.GetMapData());
 		Assert.NotNull(Game.Open<PopupRequestReview>());
 		Game.Do("tap PopupRequestReview." + button);
 		Assert.Null(Game.Open<PopupRequestReview>());
@@ -159,12 +159,5 @@ public class StartTests
 		return JsonConvert.SerializeObject(new object[] { s.saveGameData, s.dailygift.saveDailyGiftData, s.dailyMission.dailyMission, s.mission.m_missionData,
 			s.mypage.m_listMyPageData, s.skin.m_listSkin, s.sound.m_listSound, s.stage.saveStageDatas, d.star, d.hint, d.allHint,
 			d.isPlayBGM, d.isPlaySFX, d.isSaveResult, d.m_language, d.skinType, d.soundType });
-	}
-
-	static void Solve()
-	{
-		foreach (var block in Game.Data.stage.m_selectStageData.GetMapData().blocks.Where(b => b.putX >= 0))
-			Game.Do($"drop {block.index} {block.putX} {block.putY}");
-		Game.Do("wait 3");
 	}
 }
