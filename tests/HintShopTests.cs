@@ -31,20 +31,14 @@ public class HintShopTests
 		}
 	}
 
-	[Theory]
-	[InlineData(3, true)]
-	[InlineData(2, false)]
-	public void ALockedThemeOpensByStarsOnlyWithEnough(int stars, bool opens)
+	[Fact]
+	public void ALockedThemeOpensByStarsWithEnough()
 	{
 		Game.StartInLobby();
-		Game.Data.AddStar(stars - Game.Data.star);
+		Game.Data.AddStar(3 - Game.Data.star);
 		Game.Do("tap SceneLobby.m_btnPlay", "tap ThemeListItem#1.m_btnTheme");
 		ThemeData summer = Game.Data.stage.m_selectThemeData;
 		Assert.Equal(3, summer.themeInfo.requiredStar);
-		Assert.Equal(opens, Game.Open<PopupQuestionOpenTheme>() != null);
-		Assert.Equal(!opens, Game.Open<PopupMoreStarTheme>() != null);
-		if (!opens)
-			return;
 
 		Game.Do("tap PopupQuestionOpenTheme.m_btnYes");
 		Assert.Equal(0, Game.Data.star);

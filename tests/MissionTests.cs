@@ -78,11 +78,13 @@ public class MissionTests
 		Game.StartInLobby();
 		Game.Data.skin.m_dicSkin[SKIN_TYPE.GREEN].skinPieces[0].m_saveSkinData.isGet = true; // the reward of clearing theme 102
 		Game.Data.skin.m_dicSkin[SKIN_TYPE.GREEN].CheckGetSkin();
-		Game.Data.sound.GetSoundDataByType(SOUND_TYPE.XYLOPHONE).m_saveSoundData.isGet = true; // of theme 101
+		Game.Data.sound.ClearTheme(101); // its reward: the xylophone
 		Game.Do("tap SceneLobby.m_btnMyPage");
 		string[] stats = Game.Open<SceneMyPage>().gameObject.GetComponentsInChildren<MyPageInfoItem>().Select(i => i.m_textInfo.text).ToArray();
 		Assert.Contains("Visits <color=#eef532>1</color>", stats);
 		Assert.Contains("Spring cleared <color=#eef532>X</color>", stats);
+		Assert.Contains("Xylophone <color=#eef532>O</color>", stats);
+		Assert.Contains("Piano <color=#eef532>X</color>", stats);
 		Game.Do("tap MyPageSkin.m_btnInfo");
 		Assert.NotNull(Game.Open<PopupExplainSkin>());
 		Game.Do("tap PopupExplainSkin.m_btnOK", "tap MyPageSkin.m_btnGreen", "tap MyPageSound.m_btnInfo");

@@ -59,13 +59,22 @@ public class SettingTests
 	}
 
 	[Fact]
-	public void TextIsTheChosenLanguagesOrEnglishWhereItHasNone()
+	public void AJapanesePhoneStartsInJapaneseAndTheChosenLanguageTranslatesTitlesAndNotices()
 	{
-		SceneSetting setting = OpenSettings();
-		Game.Do("tap SceneSetting.m_btnLanguage", "tap SettingLanguage.m_btnKorean", "tap SettingLanguage.m_btnThai", "tap SettingLanguage.m_btnBack");
-		Assert.Equal(SystemLanguage.Thai, Game.Data.m_language);
-		Assert.Equal("Sound effects", setting.m_textSFX.text);
-		Assert.Equal("no such key", Singleton<TranslateManager>.Instance.GetTranslateText("no such key"));
+		Game.Start(language: "ja_JP.UTF-8");
+		Assert.Equal("今日のプレゼント", Game.Open<SceneDailyGifts>().m_textTitle.text);
+		Game.Do("tap SceneDailyGifts.m_btn_good", "tap SceneDailyGifts.m_btn_ok");
+		Assert.Equal("ミッション", Game.Open<SceneLobby>().m_textMission.text);
+		Game.Do("tap SceneLobby.m_btnOption", "tap SceneSetting.m_btnLanguage", "tap SettingLanguage.m_btnFrench", "tap SettingLanguage.m_btnBack");
+		SceneSetting setting = Game.Open<SceneSetting>();
+		Assert.Equal(SystemLanguage.French, Game.Data.m_language);
+		Assert.Equal("Paramètres", setting.m_textTitle.text);
+		if (!GPGSManager.Instance.IsLogin())
+			Game.Do("tap SceneSetting.m_btnSign");
+		Game.Do("tap SceneSetting.m_btnSaveGame");
+		Assert.Equal("Sauvegardé dans le cloud.\n" + GPGSManager.Instance.m_saveGamemeteData.Description, Notice());
+		Game.Do("tap PopupCommonNotice.m_btnOK", "tap SceneSetting.m_btnBack", "tap SceneLobby.m_btnShop", "tap SceneShop.m_btnRemoveAD");
+		Assert.Equal("Échec de l'achat. (PaymentDeclined)", Notice());
 	}
 
 	[Fact]
@@ -158,13 +167,10 @@ public class SettingTests
 	}
 
 	[Fact]
-	public void NoticeTellsARefusedPurchaseAndTheGuideShowsFourPages()
+	public void TheSettingsTutorialShowsTheFourPageGuide()
 	{
-		Game.StartInLobby();
-		Game.Do("tap SceneLobby.m_btnShop", "tap SceneShop.m_btnRemoveAD");
-		Assert.StartsWith("Purchase failed.", Notice());
-		Game.Do("tap PopupCommonNotice.m_btnOK", "tap SceneShop.m_btnBack", "tap SceneLobby.m_btnOption", "tap SceneSetting.m_btnTutorial");
-		Assert.Null(Notice());
+		OpenSettings();
+		Game.Do("tap SceneSetting.m_btnTutorial");
 		PopupGameGuide guide = Game.Open<PopupGameGuide>();
 		string[] titles = { "Classic game", "Double game", "Rotation game", "Trick game" };
 		for (int page = 0; page < 4; page++)

@@ -85,19 +85,34 @@ public class StartTests
 		Assert.NotNull(Game.Open<SceneLobby>());
 	}
 
+	// the player in its own process (a quit ends it), fed these lines
+	static string RunPlayer(string dir, string language, string input)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Player.dll")}\" --data \"{dir}\"")
+			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+		info.Environment["LANG"] = language;
+		info.Environment.Remove("LC_ALL");
+		using Process player = Process.Start(info);
+		player.StandardInput.Write(input);
+		player.StandardInput.Close();
+		string output = player.StandardOutput.ReadToEnd();
+		player.WaitForExit();
+		return output;
+	}
+
+	[Fact]
+	public void TheBackKeyOnTheTermsEndsThePlayer()
+	{
+		string output = RunPlayer(Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")), "ko_KR.UTF-8", "wait 5\nkey Escape\nshow\n");
+		Assert.Contains("\nquit", output);
+		Assert.DoesNotContain("> show", output);
+	}
+
 	[Fact]
 	public void QuitYesSavesAndEndsThePlayer()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Player.dll")}\" --data \"{dir}\"")
-			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-		info.Environment["LANG"] = "en_US.UTF-8";
-		info.Environment.Remove("LC_ALL");
-		using Process player = Process.Start(info);
-		player.StandardInput.Write("wait 5\ntap SceneDailyGifts.m_btn_good\ntap SceneDailyGifts.m_btn_ok\nkey Escape\ntap PopupQuit.m_btnYes\nshow\n");
-		player.StandardInput.Close();
-		string output = player.StandardOutput.ReadToEnd();
-		player.WaitForExit();
+		string output = RunPlayer(dir, "en_US.UTF-8", "wait 5\ntap SceneDailyGifts.m_btn_good\ntap SceneDailyGifts.m_btn_ok\nkey Escape\ntap PopupQuit.m_btnYes\nshow\n");
 		Assert.Contains("\nquit", output);
 		Assert.DoesNotContain("> show", output);
 		var saved = JsonConvert.DeserializeObject<SaveMyPageData[]>(FileInOut.ReadFile(dir + "/Data/mypage.data", true));

@@ -28,14 +28,19 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
 
+		static bool s_quitCancelled;
+
+		// as on the phone, the player ends after OnApplicationQuit unless a behaviour cancelled the quit during it
 		public static void Quit()
 		{
 			Console.WriteLine("quit");
+			s_quitCancelled = false;
 			Engine.Broadcast("OnApplicationQuit");
 			PlayerPrefs.Save();
+			if (!s_quitCancelled) Environment.Exit(0);
 		}
 
-		public static void CancelQuit() { }
+		public static void CancelQuit() { s_quitCancelled = true; }
 	}
 
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }

@@ -89,7 +89,7 @@ public class MyPageInfomation : MonoBehaviour
                     strValue = string.Format("<color=#eef532>{0:n0}</color>", Singleton<DataManager>.Instance.mypage.m_arrayMyPage[i].m_saveMyPageData.count);
                 }
             
-                else if(Singleton<DataManager>.Instance.mypage.m_arrayMyPage[i].type < MYPAGE_TYPE.GET_SOUND_XYLOPHONE)
+                else if(Singleton<DataManager>.Instance.mypage.m_arrayMyPage[i].type < MYPAGE_TYPE.MYPAGE_END)
                 {
                     strValue = string.Format("<color=#eef532>{0}</color>", (Singleton<DataManager>.Instance.mypage.m_arrayMyPage[i].m_saveMyPageData.count == 0 ? "X" : "O"));
                 }

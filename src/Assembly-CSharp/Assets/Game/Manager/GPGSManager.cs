@@ -103,13 +103,13 @@ public class GPGSManager
 	//////////////////////////////////////////////////////////////////////////
 	public void SaveGame(){
 		if(!IsLogin()){
-			ShowNotice("Sign in to Google Play Games first.", NOTICE_COMMOM_TYPE.OK, null);
+			ShowNotice("Notice(2)", NOTICE_COMMOM_TYPE.OK, null);
 			return;
 		}
 
 		OpenSavedGame((status, game) => {
 			if(status != SavedGameRequestStatus.Success){
-				ShowNotice("Cloud save failed.", NOTICE_COMMOM_TYPE.OK, null);
+				ShowNotice("Notice(3)", NOTICE_COMMOM_TYPE.OK, null);
 				return;
 			}
 
@@ -118,38 +118,38 @@ public class GPGSManager
 
 			PlayGamesPlatform.Instance.SavedGame.CommitUpdate(game, update, data, (writeStatus, savedGame) => {
 				if(writeStatus != SavedGameRequestStatus.Success){
-					ShowNotice("Cloud save failed.", NOTICE_COMMOM_TYPE.OK, null);
+					ShowNotice("Notice(3)", NOTICE_COMMOM_TYPE.OK, null);
 					return;
 				}
 				SetSaveGameData(savedGame);
-				ShowNotice("Saved to the cloud.\n" + savedGame.Description, NOTICE_COMMOM_TYPE.OK, null);
+				ShowNotice("Notice(4)", NOTICE_COMMOM_TYPE.OK, null, savedGame.Description);
 			});
 		});
 	}
 
 	public void LoadGame(){
 		if(!IsLogin()){
-			ShowNotice("Sign in to Google Play Games first.", NOTICE_COMMOM_TYPE.OK, null);
+			ShowNotice("Notice(2)", NOTICE_COMMOM_TYPE.OK, null);
 			return;
 		}
 
 		OpenSavedGame((status, game) => {
 			if(status != SavedGameRequestStatus.Success){
-				ShowNotice("Cloud load failed.", NOTICE_COMMOM_TYPE.OK, null);
+				ShowNotice("Notice(5)", NOTICE_COMMOM_TYPE.OK, null);
 				return;
 			}
 
 			PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(game, (readStatus, data) => {
 				if(readStatus != SavedGameRequestStatus.Success || data.Length == 0){
-					ShowNotice("There is no cloud save.", NOTICE_COMMOM_TYPE.OK, null);
+					ShowNotice("Notice(6)", NOTICE_COMMOM_TYPE.OK, null);
 					return;
 				}
 
-				ShowNotice("Load the cloud save of " + game.Description + "?\nThe progress on this phone will be replaced.", NOTICE_COMMOM_TYPE.YES_NO, () => {
+				ShowNotice("Notice(7)", NOTICE_COMMOM_TYPE.YES_NO, () => {
 					JsonConvert.DeserializeObject<SaveGoogleCloudData>(Encoding.UTF8.GetString(data)).SetData();
 					SetSaveGameData(game);
-					MonoSingleTon<UIManager>.Instance.StartCoroutine(ShowNoticeNextFrame("Loaded from the cloud."));
-				});
+					MonoSingleTon<UIManager>.Instance.StartCoroutine(ShowNoticeNextFrame("Notice(8)"));
+				}, game.Description);
 			});
 		});
 	}
@@ -164,13 +164,14 @@ public class GPGSManager
 	}
 
 	// the yes/no notice closes itself after its yes action: tell the result once it is closed
-	private IEnumerator ShowNoticeNextFrame(string text){
+	private IEnumerator ShowNoticeNextFrame(string key){
 		yield return null;
-		ShowNotice(text, NOTICE_COMMOM_TYPE.OK, null);
+		ShowNotice(key, NOTICE_COMMOM_TYPE.OK, null);
 	}
 
-	private void ShowNotice(string text, NOTICE_COMMOM_TYPE type, UnityEngine.Events.UnityAction actionYes){
-		Singleton<DataManager>.Instance.m_noticeText = text;
+	// the text of a translation key, its {0} filled with args
+	private void ShowNotice(string key, NOTICE_COMMOM_TYPE type, UnityEngine.Events.UnityAction actionYes, params object[] args){
+		Singleton<DataManager>.Instance.m_noticeText = string.Format(Singleton<TranslateManager>.Instance.GetTranslateText(key), args);
 		Singleton<DataManager>.Instance.m_noticeCommonType = type;
 		MonoSingleTon<UIManager>.Instance.OpenPopup<PopupCommonNotice>().m_actionClickYes = actionYes;
 	}

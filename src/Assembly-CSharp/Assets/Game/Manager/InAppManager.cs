@@ -67,7 +67,7 @@ public class InAppManager : IStoreListener
 	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason){
 		m_actionSuccess = null;
 
-		Singleton<DataManager>.Instance.m_noticeText = "Purchase failed. (" + reason + ")";
+		Singleton<DataManager>.Instance.m_noticeText = string.Format(Singleton<TranslateManager>.Instance.GetTranslateText("Notice(1)"), reason);
 		Singleton<DataManager>.Instance.m_noticeCommonType = NOTICE_COMMOM_TYPE.OK;
 		MonoSingleTon<UIManager>.Instance.OpenPopup<PopupCommonNotice>();
 	}
