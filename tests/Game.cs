@@ -13,6 +13,9 @@ public static class Game
 
 	public static DataManager Data => Singleton<DataManager>.Instance;
 
+	// a fresh folder for a phone's saved data
+	public static string NewDataDir() => Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+
 	public static string Start(string dataDir = null, string language = "en_US.UTF-8")
 	{
 		Environment.SetEnvironmentVariable("LC_ALL", null);
@@ -25,7 +28,7 @@ public static class Game
 				b.GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
 		GooglePlayGames.PlayGamesPlatform.Instance.SignOut(); // a new process starts signed out
-		dataDir ??= Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+		dataDir ??= NewDataDir();
 		Output = new StringWriter();
 		Console.SetOut(Output);
 		UnityPlayer.Start(dataDir);

@@ -103,7 +103,7 @@ public class StartTests
 	[Fact]
 	public void TheBackKeyOnTheTermsEndsThePlayer()
 	{
-		string output = RunPlayer(Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")), "ko_KR.UTF-8", "wait 5\nkey Escape\nshow\n");
+		string output = RunPlayer(Game.NewDataDir(), "ko_KR.UTF-8", "wait 5\nkey Escape\nshow\n");
 		Assert.Contains("\nquit", output);
 		Assert.DoesNotContain("> show", output);
 	}
@@ -111,7 +111,7 @@ public class StartTests
 	[Fact]
 	public void QuitYesSavesAndEndsThePlayer()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+		string dir = Game.NewDataDir();
 		string output = RunPlayer(dir, "en_US.UTF-8", "wait 5\ntap SceneDailyGifts.m_btn_good\ntap SceneDailyGifts.m_btn_ok\nkey Escape\ntap PopupQuit.m_btnYes\nshow\n");
 		Assert.Contains("\nquit", output);
 		Assert.DoesNotContain("> show", output);
