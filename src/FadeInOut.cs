@@ -61,12 +61,12 @@ public class FadeInOut : MonoBehaviour
 
 			yield return null;
 		}
-		if (onCompleteFadeOut != null) {
-			onCompleteFadeOut ();
-		}
-
 		UIManager.Instance.m_fade_type = UIManager.FADE_TYPE.NONE;
 
 		gameObject.SetActive (false);
+
+		if (onCompleteFadeOut != null) {
+			onCompleteFadeOut ();
+		}
 	}
 }

@@ -162,6 +162,7 @@ public class MissionTests
 	{
 		Game.StartInLobby();
 		Game.Data.SetStar(stars);
+		Daily(DAILY_MISSION_TYPE.EASY).isClear = true; // as its last stage leaves it
 		Game.Do("tap SceneLobby.m_btnDailyMission", "tap DailyMissionItem#1.m_btnDailyMission");
 		if (opens)
 			Game.Do("tap PopupQuestionDailyMission.m_btnYes", "wait 1");
@@ -170,6 +171,7 @@ public class MissionTests
 		Assert.Equal(opens, Game.Open<PopupOpenDailyMission>() != null);
 		Assert.Equal(!opens, Game.Open<PopupCommonNotice>() != null); // billing answers unpaid
 		Assert.Equal(opens, Daily(DAILY_MISSION_TYPE.NORMAL).isOpen);
+		Assert.Equal(opens, Game.Open<SceneDailyMission>().m_objNotice.activeSelf);
 		Assert.Equal(opens ? 0 : stars, Game.Data.star);
 	}
 

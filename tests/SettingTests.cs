@@ -103,6 +103,20 @@ public class SettingTests
 	}
 
 	[Fact]
+	public void ACloudLoadDuringAGameKeepsTodaysVisitMissionsAndItsExitStillListsTheInHouseAd()
+	{
+		OpenSettings();
+		Game.Do("tap SceneSetting.m_btnSign", "tap SceneSetting.m_btnSaveGame", "tap PopupCommonNotice.m_btnOK", "tap SceneSetting.m_btnBack", "tap SceneLobby.m_btnLink");
+		Game.PlayStage(101, 1);
+		Game.Do("tap SceneInGame.m_btnOption", "tap SceneSetting.m_btnLoadGame", "tap PopupCommonNotice.m_btnYes", "tap PopupCommonNotice.m_btnOK", "tap SceneSetting.m_btnBack");
+		Assert.Equal(1, Game.Data.mission.GetMissionDataByIndex(5).m_savedMission.currentCount);
+
+		Game.Do("key Escape", "tap PopupPause.m_btnExit", "wait 1");
+		StageListItem[] rows = Game.Open<SceneStage>().m_scroll.m_content.gameObject.GetComponentsInChildren<StageListItem>();
+		Assert.True(rows.Single(i => i.gameObject.activeSelf).m_btnAD.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void AdConfigComesFromTheDefaultFileAndTheStageListShowsItsInHouseAd()
 	{
 		Game.StartInLobby();

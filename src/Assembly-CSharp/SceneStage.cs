@@ -16,6 +16,7 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 			this.isShowAD = false;
 			this.minStageIndex = min;
 			this.maxStageIndex = max;
+			this.inhouseData = null;
 		}
 
 		public StageListData(bool showAD)
@@ -23,6 +24,7 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 			this.isShowAD = true;
 			this.minStageIndex = 0;
 			this.maxStageIndex = 0;
+			this.inhouseData = null;
 		}
 	}
 
@@ -112,13 +114,13 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 
 	private int GetInsertADIndex()
 	{
-		int num = this.m_themeData.GetLastOpenStage().index - 1;
+		int num = (this.m_themeData == null) ? 0 : this.m_themeData.GetLastOpenStage().index - 1;
 		return num / 4;
 	}
 
 	private int GetScrollPositionIndex()
 	{
-		int index = this.m_themeData.GetLastOpenStage().index - 1;
+		int index = (this.m_themeData == null) ? 0 : this.m_themeData.GetLastOpenStage().index - 1;
 		int num = index / 4 - 1;
 
 		if (num < 0)

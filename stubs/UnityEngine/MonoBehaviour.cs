@@ -71,5 +71,6 @@ namespace UnityEngine
 		public byte[] bytes { get { return new byte[0]; } }
 		public string text { get { return ""; } }
 		public override bool keepWaiting { get { return !isDone; } }
+		public void Dispose() { }
 	}
 }

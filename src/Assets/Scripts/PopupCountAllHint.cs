@@ -28,6 +28,7 @@ public class PopupCountAllHint : PopupBase
 
         m_imgNum.sprite = m_arraySpriteNum[num - 1];
         m_imgNum.SetNativeSize();
+        StopAllCoroutines();
         StartCoroutine(SizeUp());
         StartCoroutine(AlphaChange());
     }

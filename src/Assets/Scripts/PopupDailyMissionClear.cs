@@ -145,7 +145,7 @@ public class PopupDailyMissionClear : PopupBaseAnimation
     private void SetClearTime()
     {
         TimeSpan timeSpan = new TimeSpan(0, 0, Singleton<DataManager>.Instance.ingame.m_playGameTime);
-        m_textClearTime.text = string.Format("{0:D2}:{1:D2}", timeSpan.Minutes, timeSpan.Seconds);
+        m_textClearTime.text = string.Format("{0:D2}:{1:D2}", (int)timeSpan.TotalMinutes, timeSpan.Seconds);
     }
 
     private void SetTranslateLanguage()

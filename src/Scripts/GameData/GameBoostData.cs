@@ -48,7 +48,10 @@ public class GameBoostData
 			GameBoostSaveData saveData = GetSaveDataByFileName(listSaveData, tableData.androad[i].fileName);
 
 			Texture2D tex = new Texture2D(10, 10);
-			tex.LoadImage(saveData.texture);
+			if(saveData != null)
+			{
+				tex.LoadImage(saveData.texture);
+			}
 
 			androad[i].adimgSprite = Sprite.Create(tex, new Rect(Vector2.zero, new Vector2(tex.width, tex.height)), new Vector2(0.5f, 0.5f));
 		}

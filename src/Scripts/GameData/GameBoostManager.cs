@@ -76,6 +76,7 @@ public class GameBoostManager : MonoBehaviour
 		{
 			isSuccessDownConfig = false;
 		}
+		www.Dispose();
 		
 	}
 
@@ -129,7 +130,11 @@ public class GameBoostManager : MonoBehaviour
 
 			yield return www;
 
-			listSaveData.Add(new GameBoostSaveData(listNotSavedData[i].fileName, www.bytes));
+			if(string.IsNullOrEmpty(www.error))
+			{
+				listSaveData.Add(new GameBoostSaveData(listNotSavedData[i].fileName, www.bytes));
+			}
+			www.Dispose();
 		}
 
 	}

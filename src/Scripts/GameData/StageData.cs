@@ -31,7 +31,7 @@ public class StageData
 	{
 		int count = 0;
 
-		for(int i = 0, max = mapData.blocks.Length ; i < max; i++)
+		for(int i = 0, max = GetMapData().blocks.Length ; i < max; i++)
 		{
 			count += mapData.blocks[i].tiles.Length;
 		}

@@ -96,9 +96,11 @@ public class SceneDailyMission : SceneBase
     private void OnEnable()
     {
         DataManager.Instance.event_change_languege.AddListener(SetTranslateText);
+        DataManager.Instance.event_change_languege.AddListener(SetExplain);
         SetTranslateText();
 
         DataManager.Instance.dailyMission.m_eventChangeDailyMission.AddListener(SetData);
+        DataManager.Instance.dailyMission.m_eventChangeDailyMission.AddListener(SetNoticeIcon);
 
         SetData();
 
@@ -111,7 +113,9 @@ public class SceneDailyMission : SceneBase
     private void OnDisable()
     {
         DataManager.Instance.event_change_languege.RemoveListener(SetTranslateText);
+        DataManager.Instance.event_change_languege.RemoveListener(SetExplain);
         DataManager.Instance.dailyMission.m_eventChangeDailyMission.RemoveListener(SetData);
+        DataManager.Instance.dailyMission.m_eventChangeDailyMission.RemoveListener(SetNoticeIcon);
 
         RemoveButtonEvent();
     }

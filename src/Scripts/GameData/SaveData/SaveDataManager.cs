@@ -141,7 +141,9 @@ public class SaveDataManager : Singleton<SaveDataManager>
 			for (int i = notSaveIndexMin; i <= notSaveIndexMax; i++)
 			{
 				SaveMissionItemData saveMissionData = GetMissionDataByIndex(googleCloudData, i);
+				googleCloudData.m_listSaveMissionDatas.Remove(saveMissionData);
 				saveMissionData = GetMissionDataByIndex(i);
+				googleCloudData.m_listSaveMissionDatas.Add(saveMissionData);
 			}
 
 			this.m_missionData = googleCloudData;

@@ -22,6 +22,7 @@ public class AdVungleManager : MonoBehaviour
 		Vungle.onAdFinishedEvent += ShowResult;
 		Vungle.onInitializeEvent += () => { 
 			LoadAD(true);
+			LoadAD(false);
 		};
 		Vungle.onLogEvent += (string str) =>
 		{
@@ -72,6 +73,7 @@ public class AdVungleManager : MonoBehaviour
 				m_actionCompleteInter();
 			}
 			m_actionCompleteInter = null;
+			LoadAD(false);
 		}
 	}
 	
