@@ -36,7 +36,7 @@ public class SceneLobby : SceneBase
 
 	public override void AndroidBackKey()
 	{
-		if (MonoSingleTon<UIManager>.Instance.m_fade_type != UIManager.FADE_TYPE.FADE_NONE)
+		if (MonoSingleTon<UIManager>.Instance.m_fade_type != UIManager.FADE_TYPE.NONE)
 		{
 			return;
 		}

@@ -18,7 +18,7 @@ public class SceneMode : SceneBase
 
 	public override void AndroidBackKey()
 	{
-		if (MonoSingleTon<UIManager>.Instance.m_fade_type != UIManager.FADE_TYPE.FADE_NONE)
+		if (MonoSingleTon<UIManager>.Instance.m_fade_type != UIManager.FADE_TYPE.NONE)
 		{
 			return;
 		}

@@ -1,4 +1,3 @@
-global using FADE_TYPE = UIManager.FADE_TYPE;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -8,7 +7,6 @@ public class UIManager : MonoSingleTon<UIManager>
     public enum FADE_TYPE
     {
         NONE,
-        FADE_NONE = NONE,
         FADE_IN,
         FADE_OUT,
     }

@@ -12,13 +12,13 @@ public class PopupCountAllHint : PopupBase
 
     private void OnEnable()
     {
-        Singleton<DataManager>.Instance.ingame.m_eventChangeAllEventWaitCount.AddListener(SetNumber);
+        Singleton<DataManager>.Instance.ingame.m_eventChangeAllHintWaitCount.AddListener(SetNumber);
         SetNumber(Singleton<DataManager>.Instance.ingame.m_allHintWaitCount);
     }
 
     private void OnDisable()
     {
-        Singleton<DataManager>.Instance.ingame.m_eventChangeAllEventWaitCount.RemoveListener(SetNumber);
+        Singleton<DataManager>.Instance.ingame.m_eventChangeAllHintWaitCount.RemoveListener(SetNumber);
     }
 
     public void SetNumber(int num)

@@ -36,7 +36,7 @@ public class GameBoostManager : MonoBehaviour
 
 		if(isSuccessDownConfig)
 		{
-			if(!IsAnyChangeData())
+			if(!IsSameAsSavedData())
 			{
 				RemoveNonDataAtSaveData();
 
@@ -144,7 +144,7 @@ public class GameBoostManager : MonoBehaviour
 		DataManager.Instance.gameboost.gameboostData.SetConfigData(tableData, listSaveData);
 	}
 
-	private bool IsAnyChangeData()
+	private bool IsSameAsSavedData()
 	{
 		if(listSaveData.Count != tableData.androad.Length)
 		{
@@ -179,9 +179,7 @@ public class GameBoostManager : MonoBehaviour
 	{
 		for(int i = 0, max = tableData.androad.Length; i < max; i++)
 		{
-			string tempString = tableData.androad[i].fileName;
-
-			if(tempString == fileName)
+			if(tableData.androad[i].fileName == fileName)
 			{
 				return true;
 			}

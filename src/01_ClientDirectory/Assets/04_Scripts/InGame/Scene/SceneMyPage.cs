@@ -22,7 +22,7 @@ public class SceneMyPage : SceneBase
 
     public override void AndroidBackKey()
     {
-        if(UIManager.Instance.m_fade_type != FADE_TYPE.NONE)
+        if(UIManager.Instance.m_fade_type != UIManager.FADE_TYPE.NONE)
         {
             return;
         }
