@@ -71,12 +71,12 @@ public class MissionItem : Custom_Scrollrect_Item
 
 	private void SetTitleExplain()
 	{
-		if (this.m_missionData.index < 12)
+		if (this.m_missionData.index < (int)DataManager.GameMissionData.MISSION_GATHERING_TYPE.GATHERING_SOUND_XYLOPHONE)
 		{
 			string arg = string.Format("{0}/{1}", this.m_missionData.m_savedMission.currentCount, this.m_missionData.m_tableMission.count * (this.m_missionData.m_savedMission.getRewardCount + 1));
 			this.m_textExplain.text = string.Format(this.GetStringExplain(), arg);
 		}
-		else if (this.m_missionData.index <= 15)
+		else if (this.m_missionData.index <= (int)DataManager.GameMissionData.MISSION_GATHERING_TYPE.GATHERING_SOUND_ELECTRIC)
 		{
 			UnityEngine.Debug.Log(string.Concat(new object[]
 			{

@@ -750,7 +750,7 @@ public partial class DataManager
 
         float m_startGameTime = 0f;
 
-        public EventInteger m_eventChangeAllEventWaitCount = new EventInteger();
+        public EventInteger m_eventChangeAllHintWaitCount = new EventInteger();
         public EventBool m_eventChangeNoInput = new EventBool();
         public EventVoid m_eventChangeGameState = new EventVoid();
 
@@ -785,7 +785,7 @@ public partial class DataManager
         public void SetAllHintWaitCount(int value)
         {
             m_allHintWaitCount = value;
-            m_eventChangeAllEventWaitCount.Invoke(m_allHintWaitCount);
+            m_eventChangeAllHintWaitCount.Invoke(m_allHintWaitCount);
         }
 
         public void SetNoInputAlert(bool value)
@@ -992,7 +992,7 @@ public partial class DataManager
             {
                 m_arrayMyPage[i] = new MyPageData();
 
-                if (tableMyPage[i].index < 19)
+                if (tableMyPage[i].index < (int)MYPAGE_TYPE.MYPAGE_END)
                     m_arrayMyPage[i].type = (MYPAGE_TYPE)tableMyPage[i].index;
                 else
                     m_arrayMyPage[i].type = MYPAGE_TYPE.CLEAR_THEME;

@@ -22,7 +22,7 @@ public class BackgroundEffect : MonoBehaviour {
     void OnCompleteTween()
     {
         float posiX = Random.Range(-250f, 251f);
-        m_tween_posi.m_from = new Vector3(posiX, -850f, 0);
+        m_tween_posi.m_from = new Vector3(posiX, fromPosiY, 0);
         m_tween_posi.m_to = new Vector3(posiX, toPosiY, 0);
         m_tween_posi.m_time = Random.Range(8f, 10f);
     }

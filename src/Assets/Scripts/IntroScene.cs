@@ -49,7 +49,7 @@ public class IntroScene : MonoBehaviour
 
         Singleton<FlurryAnalyticsManager>.Instance.Init();
 
-        if(PlayerPrefs.GetInt("KEY_GOOGLE_LOGIN_ENABLE", 0) == 1)
+        if(PlayerPrefs.GetInt(DataManager.KEY_GOOGLE_LOGIN_ENABLE, 0) == 1)
 		{
             GPGSManager.Instance.Login();
 		}
@@ -475,7 +475,7 @@ public class IntroScene : MonoBehaviour
 
     private void CheckTermOfUse()
     {
-        if(PlayerPrefs.GetInt("KEY_CHECK_TERM_USE", 0) == 0
+        if(PlayerPrefs.GetInt(DataManager.KEY_CHECK_TERM_USE, 0) == 0
               && Application.systemLanguage == SystemLanguage.Korean )
         {
             termofUse.gameObject.SetActive(true);
@@ -488,7 +488,7 @@ public class IntroScene : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("KEY_CHECK_TERM_USE", 1); 
+            PlayerPrefs.SetInt(DataManager.KEY_CHECK_TERM_USE, 1); 
             m_checkTerm = true;
         }        
     }

@@ -421,7 +421,7 @@ public class GameBlock : MonoBehaviour
             deploy.transform.SetParent(m_transTiles);
             deploy.transform.localScale = Vector3.one;
             deploy.transform.localEulerAngles = Vector3.zero;
-            deploy.transform.localPosition = new Vector3(72 * tiles[i].x, 76 * tiles[i].y, 0f);
+            deploy.transform.localPosition = new Vector3(BaseData.map_tile_size_x * tiles[i].x, BaseData.map_tile_size_y * tiles[i].y, 0f);
             deploy.SetBlockTile(colorIndex, blockType); ;
             m_listTiles.Add(deploy);
         }
@@ -443,7 +443,7 @@ public class GameBlock : MonoBehaviour
             deploy.transform.SetParent(m_transShadow);
             deploy.transform.localScale = Vector3.one;
             deploy.transform.localEulerAngles = Vector3.zero;
-            deploy.transform.localPosition = new Vector3(72 * tiles[i].x + 36f, 76 * tiles[i].y - 38f, 0f);
+            deploy.transform.localPosition = new Vector3(BaseData.map_tile_size_x * tiles[i].x + 36f, BaseData.map_tile_size_y * tiles[i].y - 38f, 0f);
             deploy.SetBlockTile(colorIndex, BLOCK_TYPE.SHADOW_BLACK);
             m_listShadow.Add(deploy);
         }
@@ -581,8 +581,8 @@ public class GameBlock : MonoBehaviour
         GetMinMaxTilePosi(m_blockData, out min_x, out max_x, out min_y, out max_y);
 
         float x_dir = min_x + max_x;
-        float x_pos = x_dir / 2f * 72f;
-        float y_pos = min_y * 76f;
+        float x_pos = x_dir / 2f * BaseData.map_tile_size_x;
+        float y_pos = min_y * BaseData.map_tile_size_y;
 
         m_centerPosi = new Vector3(x_pos, y_pos, 0f);
     }

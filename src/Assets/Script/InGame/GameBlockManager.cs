@@ -161,7 +161,7 @@ public class GameBlockManager : MonoBehaviour {
 			block.transform.SetParent (m_transWaitBlock);
 			block.transform.localScale = Vector3.one;
 			block.transform.localEulerAngles = Vector3.zero;
-			block.transform.localPosition = new Vector3 (72 * blockDatas [i].waitX, 76 * blockDatas [i].waitY, 0f);			
+			block.transform.localPosition = new Vector3 (BaseData.map_tile_size_x * blockDatas [i].waitX, BaseData.map_tile_size_y * blockDatas [i].waitY, 0f);			
 			block.SetEvent (CallBackSelectBlock, CallBackDragBlock, CallBackEndDragBlock);
 			block.SetBlockData (blockDatas [i], GameBlock.BLOCK_TYPE.NORMAL);
 			block.SetNoInputEffect (false);
@@ -277,7 +277,7 @@ public class GameBlockManager : MonoBehaviour {
 		GameBlock block = GetBlockByIndex (blockIndex);
 		HideShadowBlock (blockIndex);
 
-		Vector3 v3 = new Vector3 (block.GetblockData.waitX * 72, block.GetblockData.waitY * 76, 0f);
+		Vector3 v3 = new Vector3 (block.GetblockData.waitX * BaseData.map_tile_size_x, block.GetblockData.waitY * BaseData.map_tile_size_y, 0f);
 		block.SetWaitBlock (m_transWaitBlock, v3);
 	}
 	#endregion
@@ -319,8 +319,8 @@ public class GameBlockManager : MonoBehaviour {
 		GameBlock shadowBlock = GetShadowByIndex (block_index);
 		shadowBlock.gameObject.SetActive (true);
 
-		float ani_posi_x = 72 * posi_x;
-		float ani_posi_y = 76 * posi_y;
+		float ani_posi_x = BaseData.map_tile_size_x * posi_x;
+		float ani_posi_y = BaseData.map_tile_size_y * posi_y;
 		shadowBlock.transform.localPosition = new Vector3 (ani_posi_x, ani_posi_y, 0);
 	}
 
@@ -392,7 +392,7 @@ public class GameBlockManager : MonoBehaviour {
 
 		hintBlock.gameObject.SetActive (true);
 		hintBlock.transform.SetParent (m_transSelectBlock);
-		Vector3 v3 = new Vector3 (hintBlock.GetblockData.putX * 72, hintBlock.GetblockData.putY * 76, 0f);
+		Vector3 v3 = new Vector3 (hintBlock.GetblockData.putX * BaseData.map_tile_size_x, hintBlock.GetblockData.putY * BaseData.map_tile_size_y, 0f);
 		hintBlock.transform.localPosition = v3;
 
 		hintBlock.ShowHintEffect (delegate {

@@ -60,7 +60,7 @@ public class Tutorial : MonoBehaviour
             TableBlock tableBlock = MonoSingleTon<GameManager>.Instance.m_blockManager.GetBlockByIndex(i + 1).GetblockData;
             GameObject go_highLightBlock = new GameObject(string.Format("obj_highLight00{0}", i + 1));
             go_highLightBlock.transform.SetParent(m_transHighlightBlock);
-            go_highLightBlock.transform.localPosition = new Vector3(tableBlock.putX * 72, tableBlock.putY * 76, 0);
+            go_highLightBlock.transform.localPosition = new Vector3(tableBlock.putX * BaseData.map_tile_size_x, tableBlock.putY * BaseData.map_tile_size_y, 0);
             go_highLightBlock.transform.localEulerAngles = Vector3.zero;
             go_highLightBlock.transform.localScale = Vector3.one;
 
@@ -68,7 +68,7 @@ public class Tutorial : MonoBehaviour
             {
                 TutorialTile tutorialTile = MonoSingleTon<GameBlockTilePoolManager>.Instance.PopTutorialTile();
                 tutorialTile.transform.SetParent(go_highLightBlock.transform);
-                tutorialTile.transform.localPosition = new Vector3(tableBlock.tiles[j].x * 72, tableBlock.tiles[j].y * 76, 0);
+                tutorialTile.transform.localPosition = new Vector3(tableBlock.tiles[j].x * BaseData.map_tile_size_x, tableBlock.tiles[j].y * BaseData.map_tile_size_y, 0);
                 tutorialTile.transform.localEulerAngles = Vector3.zero;
                 tutorialTile.transform.localScale = Vector3.one;
 
@@ -265,7 +265,7 @@ public class Tutorial : MonoBehaviour
     {
         MonoSingleTon<GameManager>.Instance.m_blockManager.HideShadowBlock(block.GetBlockIndex);
 
-        Vector3 position = new Vector3(block.GetblockData.waitX * 72, block.GetblockData.waitY * 76, 0);
+        Vector3 position = new Vector3(block.GetblockData.waitX * BaseData.map_tile_size_x, block.GetblockData.waitY * BaseData.map_tile_size_y, 0);
         block.SetWaitBlock(m_transWait, position);
     }
 
@@ -281,11 +281,11 @@ public class Tutorial : MonoBehaviour
         
         if (Singleton<DataManager>.Instance.stage.m_selectStageData.index == 1)
         {
-            PlayerPrefs.SetInt("KEY_CLEAR_TUTORIAL_FIRST", 1);
+            PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_FIRST, 1);
         }
         else if (Singleton<DataManager>.Instance.stage.m_selectStageData.index == 2)
         {
-            PlayerPrefs.SetInt("KEY_CLEAR_TUTORIAL_SECOND", 1);
+            PlayerPrefs.SetInt(DataManager.KEY_CLEAR_TUTORIAL_SECOND, 1);
         }
 
         Destroy(gameObject);

@@ -95,7 +95,7 @@ public class SaveDataManager : Singleton<SaveDataManager>
 
 		private void CheckDailyMissionEntity()
 		{
-			for(int i = 1, max = 3; i <= max; i++)
+			for(int i = (int)DAILY_MISSION_TYPE.EASY, max = (int)DAILY_MISSION_TYPE.HARD; i <= max; i++)
 			{
 				DAILY_MISSION_TYPE type = (DAILY_MISSION_TYPE)i;
 

@@ -118,7 +118,7 @@ public class GameManager : MonoSingleTon<GameManager> {
 		}
 
 		GameBlock block = m_blockManager.GetBlockByIndex(blockIndex);
-		Vector3 hintItemLocalPos = new Vector3(block.GetblockData.putX * 72, block.GetblockData.putY * 76, 0f);
+		Vector3 hintItemLocalPos = new Vector3(block.GetblockData.putX * BaseData.map_tile_size_x, block.GetblockData.putY * BaseData.map_tile_size_y, 0f);
 
 		m_hintEffect.ShowHintItem(hintItemLocalPos, () => {
 			m_blockManager.ShowHintBlock(blockIndex, true);
@@ -212,11 +212,11 @@ public class GameManager : MonoSingleTon<GameManager> {
 		string strTutorialResource = string.Empty;
 		if (Singleton<DataManager> .Instance.stage.m_selectThemeData.index == 101 && 
 			Singleton<DataManager> .Instance.stage.m_selectStageData.index == 1 &&
-			PlayerPrefs.GetInt("KEY_CLEAR_TUTORIAL_FIRST", 0) == 0) {
+			PlayerPrefs.GetInt(DataManager.KEY_CLEAR_TUTORIAL_FIRST, 0) == 0) {
 			strTutorialResource = "FirstTutorial";
 		} else if (Singleton<DataManager> .Instance.stage.m_selectThemeData.index == 101 && 
 			Singleton<DataManager> .Instance.stage.m_selectStageData.index == 2 && 
-			PlayerPrefs.GetInt("KEY_CLEAR_TUTORIAL_SECOND", 0) == 0) {
+			PlayerPrefs.GetInt(DataManager.KEY_CLEAR_TUTORIAL_SECOND, 0) == 0) {
 			strTutorialResource = "SecondTutorial";
 		} else {
 			return;

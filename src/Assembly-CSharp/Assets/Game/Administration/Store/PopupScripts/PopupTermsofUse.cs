@@ -73,7 +73,7 @@ public class PopupTermsofUse : MonoBehaviour {
 		m_objAgreePrivacy.SetActive (m_agreePrivacy);
 
 		if (m_agreeTerm && m_agreePrivacy){
-			PlayerPrefs.SetInt("KEY_CHECK_TERM_USE", 1);
+			PlayerPrefs.SetInt(DataManager.KEY_CHECK_TERM_USE, 1);
 
 			if(m_actionComplete != null){
 				m_actionComplete();
