@@ -9,16 +9,16 @@ public class DifficultyStar : UnityEngine.MonoBehaviour
 
 	public void SetData(int difficulty)
 	{
-		int num = UnityEngine.Mathf.FloorToInt((float)(difficulty / 2));
+		int fullStarCount = difficulty / 2;
 		for (int i = 0; i < this.m_imgStars.Length; i++)
 		{
-			if (i < num)
+			if (i < fullStarCount)
 			{
 				this.m_imgStars[i].gameObject.SetActive(true);
 				this.m_imgStars[i].sprite = this.m_spriteFullStar;
 				this.m_imgStars[i].SetNativeSize();
 			}
-			else if (i == num)
+			else if (i == fullStarCount)
 			{
 				if (difficulty % 2 == 1)
 				{

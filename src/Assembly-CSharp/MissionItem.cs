@@ -34,12 +34,12 @@ public class MissionItem : Custom_Scrollrect_Item
 
 	private void AddButtonEvent()
 	{
-		this.m_btnMission.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickMission));
+		this.m_btnMission.onClick.AddListener(this.OnClickMission);
 	}
 
 	private void RemoveButtonEvent()
 	{
-		this.m_btnMission.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickMission));
+		this.m_btnMission.onClick.RemoveListener(this.OnClickMission);
 	}
 
 	private void OnClickMission()
@@ -73,24 +73,19 @@ public class MissionItem : Custom_Scrollrect_Item
 	{
 		if (this.m_missionData.index < (int)DataManager.GameMissionData.MISSION_GATHERING_TYPE.GATHERING_SOUND_XYLOPHONE)
 		{
-			string arg = string.Format("{0}/{1}", this.m_missionData.m_savedMission.currentCount, this.m_missionData.m_tableMission.count * (this.m_missionData.m_savedMission.getRewardCount + 1));
-			this.m_textExplain.text = string.Format(this.GetStringExplain(), arg);
+			string progress = string.Format("{0}/{1}", this.m_missionData.m_savedMission.currentCount, this.m_missionData.m_tableMission.count * (this.m_missionData.m_savedMission.getRewardCount + 1));
+			this.m_textExplain.text = string.Format(this.GetStringExplain(), progress);
 		}
 		else if (this.m_missionData.index <= (int)DataManager.GameMissionData.MISSION_GATHERING_TYPE.GATHERING_SOUND_ELECTRIC)
 		{
-			UnityEngine.Debug.Log(string.Concat(new object[]
-			{
-				this.m_missionData.index,
-				" = ",
-				this.GetStringExplain()
-			}));
+			UnityEngine.Debug.Log(this.m_missionData.index + " = " + this.GetStringExplain());
 			this.m_textExplain.text = this.GetStringExplain();
 		}
 		else
 		{
-			int index = int.Parse(this.m_missionData.m_tableMission.name);
-			string arg2 = string.Format("{0}/{1}", this.GetModeString(index), this.GetThemeString(index));
-			this.m_textExplain.text = string.Format(this.GetStringExplain(), arg2);
+			int themeIndex = int.Parse(this.m_missionData.m_tableMission.name);
+			string modeTheme = string.Format("{0}/{1}", this.GetModeString(themeIndex), this.GetThemeString(themeIndex));
+			this.m_textExplain.text = string.Format(this.GetStringExplain(), modeTheme);
 		}
 	}
 
@@ -127,13 +122,13 @@ public class MissionItem : Custom_Scrollrect_Item
 
 	private string GetThemeString(int themeIndex)
 	{
-		ThemeData themeDataByIndex = Singleton<DataManager>.Instance.stage.GetThemeDataByIndex(themeIndex);
+		ThemeData themeData = Singleton<DataManager>.Instance.stage.GetThemeDataByIndex(themeIndex);
 
-		if (themeDataByIndex == null)
+		if (themeData == null)
 		{
 			return string.Empty;
 		}
 
-		return themeDataByIndex.themeInfo.name;
+		return themeData.themeInfo.name;
 	}
 }

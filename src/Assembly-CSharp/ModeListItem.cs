@@ -14,24 +14,24 @@ public class ModeListItem : UnityEngine.MonoBehaviour
 
 	private void OnEnable()
 	{
-		Singleton<DataManager>.Instance.stage.m_eventChangeMode.AddListener(new UnityEngine.Events.UnityAction(this.SetActiveCheck));
+		Singleton<DataManager>.Instance.stage.m_eventChangeMode.AddListener(this.SetActiveCheck);
 		this.AddButtonEvent();
 	}
 
 	private void OnDisable()
 	{
-		Singleton<DataManager>.Instance.stage.m_eventChangeMode.RemoveListener(new UnityEngine.Events.UnityAction(this.SetActiveCheck));
+		Singleton<DataManager>.Instance.stage.m_eventChangeMode.RemoveListener(this.SetActiveCheck);
 		this.RemoveButtonEvent();
 	}
 
 	private void AddButtonEvent()
 	{
-		this.m_btnMode.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickMode));
+		this.m_btnMode.onClick.AddListener(this.OnClickMode);
 	}
 
 	private void RemoveButtonEvent()
 	{
-		this.m_btnMode.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickMode));
+		this.m_btnMode.onClick.RemoveListener(this.OnClickMode);
 	}
 
 	private void OnClickMode()

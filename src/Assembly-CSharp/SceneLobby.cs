@@ -47,8 +47,8 @@ public class SceneLobby : SceneBase
 
 	private void OnEnable()
 	{
-		Singleton<DataManager>.Instance.mission.m_eventAnyClearMission.AddListener(new UnityEngine.Events.UnityAction<bool>(this.SetActiveNoticeIcon));
-		Singleton<DataManager>.Instance.event_change_languege.AddListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
+		Singleton<DataManager>.Instance.mission.m_eventAnyClearMission.AddListener(this.SetActiveNoticeIcon);
+		Singleton<DataManager>.Instance.event_change_languege.AddListener(this.SetTranslateText);
 
 		this.SetTranslateText();
 		this.SetActiveNoticeIcon(true);
@@ -57,36 +57,36 @@ public class SceneLobby : SceneBase
 
 	private void OnDisable()
 	{
-		Singleton<DataManager>.Instance.mission.m_eventAnyClearMission.RemoveListener(new UnityEngine.Events.UnityAction<bool>(this.SetActiveNoticeIcon));
-		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
+		Singleton<DataManager>.Instance.mission.m_eventAnyClearMission.RemoveListener(this.SetActiveNoticeIcon);
+		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(this.SetTranslateText);
 
 		this.RemoveButtonEvent();
 	}
 
 	private void AddButtonEvent()
 	{
-		this.m_btnPlay.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickPlay));
-		this.m_btnDailyMission.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickDailyMission));
-		this.m_btnMission.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickMission));
-		this.m_btnMyPage.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickMyPage));
-		this.m_btnAchievement.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickAchievement));
-		this.m_btnOption.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickOption));
-		this.m_btnLink.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClilckLink));
-		this.m_btnMore.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickMore));
-		this.m_btnShop.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickShop));
+		this.m_btnPlay.onClick.AddListener(this.OnClickPlay);
+		this.m_btnDailyMission.onClick.AddListener(this.OnClickDailyMission);
+		this.m_btnMission.onClick.AddListener(this.OnClickMission);
+		this.m_btnMyPage.onClick.AddListener(this.OnClickMyPage);
+		this.m_btnAchievement.onClick.AddListener(this.OnClickAchievement);
+		this.m_btnOption.onClick.AddListener(this.OnClickOption);
+		this.m_btnLink.onClick.AddListener(this.OnClilckLink);
+		this.m_btnMore.onClick.AddListener(this.OnClickMore);
+		this.m_btnShop.onClick.AddListener(this.OnClickShop);
 	}
 
 	private void RemoveButtonEvent()
 	{
-		this.m_btnPlay.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickPlay));
-		this.m_btnDailyMission.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickDailyMission));
-		this.m_btnMission.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickMission));
-		this.m_btnMyPage.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickMyPage));
-		this.m_btnAchievement.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickAchievement));
-		this.m_btnOption.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickOption));
-		this.m_btnLink.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClilckLink));
-		this.m_btnMore.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickMore));
-		this.m_btnShop.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickShop));
+		this.m_btnPlay.onClick.RemoveListener(this.OnClickPlay);
+		this.m_btnDailyMission.onClick.RemoveListener(this.OnClickDailyMission);
+		this.m_btnMission.onClick.RemoveListener(this.OnClickMission);
+		this.m_btnMyPage.onClick.RemoveListener(this.OnClickMyPage);
+		this.m_btnAchievement.onClick.RemoveListener(this.OnClickAchievement);
+		this.m_btnOption.onClick.RemoveListener(this.OnClickOption);
+		this.m_btnLink.onClick.RemoveListener(this.OnClilckLink);
+		this.m_btnMore.onClick.RemoveListener(this.OnClickMore);
+		this.m_btnShop.onClick.RemoveListener(this.OnClickShop);
 	}
 
 	private void OnClickPlay()
@@ -130,8 +130,7 @@ public class SceneLobby : SceneBase
 		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
 		Singleton<DataManager>.Instance.mission.ClearVisitPage(DataManager.GameMissionData.MISSION_VISIT_TYPE.VISIT_LINK);
 
-		string empty = string.Empty;
-		ShareClass.shareText(empty, "https://play.google.com/store/apps/details?id=com.obsadex.blockfantasy");
+		ShareClass.shareText(string.Empty, "https://play.google.com/store/apps/details?id=com.obsadex.blockfantasy");
 	}
 
 	private void OnClickMore()

@@ -39,7 +39,7 @@ public class SceneMission : SceneBase, ICustom_Scrollrect
 
 	private void OnEnable()
 	{
-		Singleton<DataManager>.Instance.event_change_languege.AddListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
+		Singleton<DataManager>.Instance.event_change_languege.AddListener(this.SetTranslateText);
 		this.SetTranslateText();
 		this.AddButtonEvent();
 		this.SetData();
@@ -49,18 +49,18 @@ public class SceneMission : SceneBase, ICustom_Scrollrect
 
 	private void OnDisable()
 	{
-		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
+		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(this.SetTranslateText);
 		this.RemoveButtonEvent();
 	}
 
 	private void AddButtonEvent()
 	{
-		this.m_btnBack.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+		this.m_btnBack.onClick.AddListener(this.OnClickBack);
 	}
 
 	private void RemoveButtonEvent()
 	{
-		this.m_btnBack.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+		this.m_btnBack.onClick.RemoveListener(this.OnClickBack);
 	}
 
 	private void OnClickBack()
@@ -124,7 +124,7 @@ public class SceneMission : SceneBase, ICustom_Scrollrect
 	public Custom_Scrollrect_Item GetItem(Custom_Scrollrect scroller, int dataIndex, int cellIndex)
 	{
 		MissionItem missionItem = scroller.Add_Item(this.m_scrollItem) as MissionItem;
-		missionItem.SetData(this.m_arrayMissionData[dataIndex], new UnityEngine.Events.UnityAction<MissionData>(this.CallBackSelectMission));
+		missionItem.SetData(this.m_arrayMissionData[dataIndex], this.CallBackSelectMission);
 		return missionItem;
 	}
 

@@ -29,15 +29,15 @@ public class SceneMode : SceneBase
 
 	private void Awake()
 	{
-		this.m_themeList.Init(new UnityEngine.Events.UnityAction<ThemeData>(this.CallBackSelectTheme));
+		this.m_themeList.Init(this.CallBackSelectTheme);
 		this.CreateModeItems();
 	}
 
 	private void OnEnable()
 	{
-		Singleton<DataManager>.Instance.stage.m_eventChangeMode.AddListener(new UnityEngine.Events.UnityAction(this.ChangeSelectMode));
-		Singleton<DataManager>.Instance.stage.m_eventOpenTheme.AddListener(new UnityEngine.Events.UnityAction(this.ResetUIStopPosition));
-		Singleton<DataManager>.Instance.event_change_languege.AddListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
+		Singleton<DataManager>.Instance.stage.m_eventChangeMode.AddListener(this.ChangeSelectMode);
+		Singleton<DataManager>.Instance.stage.m_eventOpenTheme.AddListener(this.ResetUIStopPosition);
+		Singleton<DataManager>.Instance.event_change_languege.AddListener(this.SetTranslateText);
 
 		this.SetTranslateText();
 		this.AddButtonEvent();
@@ -54,9 +54,9 @@ public class SceneMode : SceneBase
 
 	private void OnDisable()
 	{
-		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(new UnityEngine.Events.UnityAction(this.SetTranslateText));
-		Singleton<DataManager>.Instance.stage.m_eventChangeMode.RemoveListener(new UnityEngine.Events.UnityAction(this.ChangeSelectMode));
-		Singleton<DataManager>.Instance.stage.m_eventOpenTheme.RemoveListener(new UnityEngine.Events.UnityAction(this.ResetUIStopPosition));
+		Singleton<DataManager>.Instance.event_change_languege.RemoveListener(this.SetTranslateText);
+		Singleton<DataManager>.Instance.stage.m_eventChangeMode.RemoveListener(this.ChangeSelectMode);
+		Singleton<DataManager>.Instance.stage.m_eventOpenTheme.RemoveListener(this.ResetUIStopPosition);
 
 		this.RemoveButtonEvent();
 	}
@@ -77,12 +77,12 @@ public class SceneMode : SceneBase
 		this.m_modeListItems = new ModeListItem[Singleton<DataManager>.Instance.stage.m_arrayMode.Length];
 		for (int i = 0; i < this.m_modeListItems.Length; i++)
 		{
-			UnityEngine.GameObject gameObject = UnityEngine.MonoBehaviour.Instantiate<UnityEngine.GameObject>(this.m_modeListItem);
-			gameObject.transform.SetParent(this.m_transModeItem);
-			gameObject.transform.localPosition = UnityEngine.Vector3.zero;
-			gameObject.transform.localEulerAngles = UnityEngine.Vector3.zero;
-			gameObject.transform.localScale = UnityEngine.Vector3.one;
-			this.m_modeListItems[i] = gameObject.GetComponent<ModeListItem>();
+			UnityEngine.GameObject objModeItem = UnityEngine.MonoBehaviour.Instantiate<UnityEngine.GameObject>(this.m_modeListItem);
+			objModeItem.transform.SetParent(this.m_transModeItem);
+			objModeItem.transform.localPosition = UnityEngine.Vector3.zero;
+			objModeItem.transform.localEulerAngles = UnityEngine.Vector3.zero;
+			objModeItem.transform.localScale = UnityEngine.Vector3.one;
+			this.m_modeListItems[i] = objModeItem.GetComponent<ModeListItem>();
 		}
 	}
 
@@ -96,12 +96,12 @@ public class SceneMode : SceneBase
 
 	private void AddButtonEvent()
 	{
-		this.m_btnBack.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+		this.m_btnBack.onClick.AddListener(this.OnClickBack);
 	}
 
 	private void RemoveButtonEvent()
 	{
-		this.m_btnBack.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+		this.m_btnBack.onClick.RemoveListener(this.OnClickBack);
 	}
 
 	private void OnClickBack()

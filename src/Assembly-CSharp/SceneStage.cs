@@ -63,8 +63,8 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 
 	private void Awake()
 	{
-		this.Init(new UnityEngine.Events.UnityAction<StageData>(SceneMode.CallBackSelectStage));
-		this.m_btnBack.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickBack));
+		this.Init(SceneMode.CallBackSelectStage);
+		this.m_btnBack.onClick.AddListener(this.OnClickBack);
 	}
 
 	private void OnEnable()
@@ -100,9 +100,9 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 	{
 		this.m_listStageListData.Clear();
 
-		int num = (this.m_themeData == null) ? 0 : ((this.m_themeData.stages.Length - 1) / 4 + 1);
+		int rowCount = (this.m_themeData == null) ? 0 : ((this.m_themeData.stages.Length - 1) / 4 + 1);
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < rowCount; i++)
 		{
 			int min = 4 * i;
 			int max = (min + 3 < this.m_themeData.stages.Length) ? (min + 3) : (this.m_themeData.stages.Length - 1);
@@ -114,26 +114,26 @@ public class SceneStage : SceneBase, ICustom_Scrollrect
 
 	private int GetInsertADIndex()
 	{
-		int num = (this.m_themeData == null) ? 0 : this.m_themeData.GetLastOpenStage().index - 1;
-		return num / 4;
+		int lastOpenIndex = (this.m_themeData == null) ? 0 : this.m_themeData.GetLastOpenStage().index - 1;
+		return lastOpenIndex / 4;
 	}
 
 	private int GetScrollPositionIndex()
 	{
 		int index = (this.m_themeData == null) ? 0 : this.m_themeData.GetLastOpenStage().index - 1;
-		int num = index / 4 - 1;
+		int scrollRow = index / 4 - 1;
 
-		if (num < 0)
+		if (scrollRow < 0)
 		{
-			num = 0;
+			scrollRow = 0;
 		}
 
-		if (num > this.m_listStageListData.Count - 1 - 4)
+		if (scrollRow > this.m_listStageListData.Count - 1 - 4)
 		{
-			num = this.m_listStageListData.Count - 1 - 4;
+			scrollRow = this.m_listStageListData.Count - 1 - 4;
 		}
 
-		return num;
+		return scrollRow;
 	}
 
 	private void SetThemeInfo()

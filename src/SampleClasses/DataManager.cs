@@ -524,8 +524,6 @@ public partial class DataManager
        
         public void SetData()
         {
-            var tableMission = Singleton<TableManager>.Instance.dailyMission.m_arrayDailyMission;
-           
             m_arrayDailyMissions
                 = new DailyMissionData[Singleton<TableManager>.Instance.dailyMission.m_arrayDailyMissionInfo.Length];
 
@@ -600,8 +598,7 @@ public partial class DataManager
 
         public void SetSelectDailyMission(DAILY_MISSION_TYPE type)
         {
-            var mission = GetDailyMissionDataByType(type);
-            m_selectDailyMission = mission;
+            m_selectDailyMission = GetDailyMissionDataByType(type);
         }
 
         public void SetNextDailyMissionStage()
@@ -655,7 +652,7 @@ public partial class DataManager
         public DailyMissionStageData GetNextMissionStageData(DAILY_MISSION_TYPE type, int index)
         {
             var missionData = GetDailyMissionDataByType(type);
-            return missionData.GetDailyMissionStageDataByIndex(m_selectDailyMissionStage.index + 1);
+            return missionData.GetDailyMissionStageDataByIndex(index);
         }
 
         public DailyMissionData GetDailyMissionDataByType(DAILY_MISSION_TYPE type)

@@ -14,7 +14,7 @@ public class BackgroundEffect : MonoBehaviour {
 
         m_tween_posi.m_to = new Vector3(posiX, toPosiY, 0);
         m_tween_posi.m_time = Random.Range(8f, 10f) * (1700 - elemHeigth) / 1700f;
-        m_tween_posi.m_action_complete = new UnityEngine.Events.UnityAction(OnCompleteTween);
+        m_tween_posi.m_action_complete = OnCompleteTween;
         m_tween_posi.ResetStartPosition();
         m_tween_posi.Play();
     }

@@ -28,9 +28,9 @@ public class EffectManager : MonoSingleTon<EffectManager> {
     void CreateNote()
     {
         GameObject obj = Resources.Load<GameObject>("Effects/NoteEffect");
-        NoteEffect inGameEffectButton = Instantiate(obj).GetComponent<NoteEffect>();
-        inGameEffectButton.SetCompleteAction(PushNote);
-        PushNote(inGameEffectButton);
+        NoteEffect noteEffect = Instantiate(obj).GetComponent<NoteEffect>();
+        noteEffect.SetCompleteAction(PushNote);
+        PushNote(noteEffect);
     }
     void PushNote(NoteEffect note)
     {

@@ -429,7 +429,7 @@ public class IntroScene : MonoBehaviour
         m_objBackground.SetActive(true);
 
         CheckTermOfUse();
-        yield return new WaitUntil(() => {bool x = true; return (m_checkTerm == x); });
+        yield return new WaitUntil(() => m_checkTerm);
 
         m_objLoading.SetActive(true);
         yield return StartCoroutine(LoadData());

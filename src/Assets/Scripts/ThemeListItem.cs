@@ -102,13 +102,13 @@ public class ThemeListItem : Custom_Scrollrect_Item
 
         float totalWidth = currentWidth + slashWidth + maxWidth;
         
-        float actionCurrentPosition = (currentWidth - totalWidth) / 2f;
+        float currentPosition = (currentWidth - totalWidth) / 2f;
         float slashPosition  = (slashWidth - (totalWidth - currentWidth)) / 2f + (totalWidth - currentWidth) / 2f + (currentWidth - totalWidth / 2f);
-        float actionMaxPosition = slashPosition +slashWidth / 2f + maxWidth / 2f;
+        float maxPosition = slashPosition +slashWidth / 2f + maxWidth / 2f;
 
-        m_numCurrentStage.transform.localPosition = new Vector3(actionCurrentPosition, -20f, 0);
+        m_numCurrentStage.transform.localPosition = new Vector3(currentPosition, -20f, 0);
         m_transSlash.localPosition = new Vector3(slashPosition, -20f, 0);
-        m_numMaxStage.transform.localPosition = new Vector3(actionMaxPosition, -20f, 0);
+        m_numMaxStage.transform.localPosition = new Vector3(maxPosition, -20f, 0);
     }
 
     private void SetBackground()

@@ -66,8 +66,6 @@ public class SceneDailyMission : SceneBase
         DataManager.Instance.dailyMission.SetSelectDailyMission(dailyMissionData.type);
         DataManager.Instance.dailyMission.SetSelectDailyMissionStage(dailyMissionData.m_arrayDailyMissionStages[0]);
 
-        DailyMissionData selectDailyMissionData = DataManager.Instance.dailyMission.m_selectDailyMission;
-
         if (dailyMissionData.m_saveMissionData.isOpen == false)
         {
             if (DataManager.Instance.dailyMission.isEnableOpenDailyMission(dailyMissionData.m_saveMissionData.type))

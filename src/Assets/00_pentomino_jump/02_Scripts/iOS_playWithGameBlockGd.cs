@@ -422,7 +422,7 @@ public class GameBlock : MonoBehaviour
             deploy.transform.localScale = Vector3.one;
             deploy.transform.localEulerAngles = Vector3.zero;
             deploy.transform.localPosition = new Vector3(BaseData.map_tile_size_x * tiles[i].x, BaseData.map_tile_size_y * tiles[i].y, 0f);
-            deploy.SetBlockTile(colorIndex, blockType); ;
+            deploy.SetBlockTile(colorIndex, blockType);
             m_listTiles.Add(deploy);
         }
     }

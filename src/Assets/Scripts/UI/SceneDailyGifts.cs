@@ -148,10 +148,9 @@ public class SceneDailyGifts : SceneBase
     {
         float mscot_width = m_trans_sunIcon.sizeDelta.x;
         float question_width = (m_text_question.preferredWidth > m_text_question.GetComponent<RectTransform>().sizeDelta.x) ? m_text_question.GetComponent<RectTransform>().sizeDelta.x : m_text_question.preferredWidth;
-        float tmp = (mscot_width + question_width);
-        float tmp2 = mscot_width - tmp / 2.0f;
+        float iconEdgeX = mscot_width - (mscot_width + question_width) / 2.0f;
 
-        m_trans_sunIcon.localPosition = new Vector3(tmp2 - 15.0f, 0, 0);
-        m_text_question.transform.localPosition = new Vector3(tmp2 - 5.0f, 0, 0);
+        m_trans_sunIcon.localPosition = new Vector3(iconEdgeX - 15.0f, 0, 0);
+        m_text_question.transform.localPosition = new Vector3(iconEdgeX - 5.0f, 0, 0);
     }
 }

@@ -53,6 +53,6 @@ public class PopupAlreadyClearMission : PopupBaseAnimation
     {
         // You cleared the daily mission!
         // Translate : DailyMission(4)
-        m_textExplain.text = string.Format(Singleton<TranslateManager>.Instance.GetTranslateText("DailyMission(4)"));
+        m_textExplain.text = Singleton<TranslateManager>.Instance.GetTranslateText("DailyMission(4)");
     }
 }

@@ -54,13 +54,13 @@ public class SoundItem : MonoBehaviour
             case SOUND_TYPE.PANPIPES:
                 return TranslateManager.Instance.GetTranslateText("Info18");
             case SOUND_TYPE.XYLOPHONE:
-                return TranslateManager.Instance.GetTranslateText("Info19"); ;
+                return TranslateManager.Instance.GetTranslateText("Info19");
             case SOUND_TYPE.PIANO:
-                return TranslateManager.Instance.GetTranslateText("Info20"); ;
+                return TranslateManager.Instance.GetTranslateText("Info20");
             case SOUND_TYPE.GUITAR:
-                return TranslateManager.Instance.GetTranslateText("Info21"); ;
+                return TranslateManager.Instance.GetTranslateText("Info21");
             case SOUND_TYPE.ELECTRIC:
-                return TranslateManager.Instance.GetTranslateText("Info22"); ;
+                return TranslateManager.Instance.GetTranslateText("Info22");
             default:
                 return string.Empty;
         }
