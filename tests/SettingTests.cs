@@ -103,7 +103,7 @@ public class SettingTests
 	}
 
 	[Fact]
-	public void ACloudLoadDuringAGameKeepsTodaysVisitMissionsAndItsExitStillListsTheInHouseAd()
+	public void ACloudLoadDuringAGameKeepsItsStageToClearTodaysVisitMissionsAndItsExitStillListsTheInHouseAd()
 	{
 		OpenSettings();
 		Game.Do("tap SceneSetting.m_btnSign", "tap SceneSetting.m_btnSaveGame", "tap PopupCommonNotice.m_btnOK", "tap SceneSetting.m_btnBack", "tap SceneLobby.m_btnLink");
@@ -111,9 +111,12 @@ public class SettingTests
 		Game.Do("tap SceneInGame.m_btnOption", "tap SceneSetting.m_btnLoadGame", "tap PopupCommonNotice.m_btnYes", "tap PopupCommonNotice.m_btnOK", "tap SceneSetting.m_btnBack");
 		Assert.Equal(1, Game.Data.mission.GetMissionDataByIndex(5).m_savedMission.currentCount);
 
-		Game.Do("key Escape", "tap PopupPause.m_btnExit", "wait 1");
+		StageData stage = Game.Data.stage.GetThemeDataByIndex(101).stages[0];
+		Game.Solve(stage.GetMapData());
+		Assert.True(stage.stageSaveData.isClear);
+		Game.Do("tap PopupResultClearStage.m_btnNext", "wait 2", "key Escape", "tap PopupPause.m_btnExit", "wait 1");
 		StageListItem[] rows = Game.Open<SceneStage>().m_scroll.m_content.gameObject.GetComponentsInChildren<StageListItem>();
-		Assert.True(rows.Single(i => i.gameObject.activeSelf).m_btnAD.gameObject.activeSelf);
+		Assert.Single(rows, i => i.gameObject.activeSelf && i.m_btnAD.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -39,6 +39,11 @@ public class SaveGoogleCloudData
 	public void SetData()
 	{
 		SaveDataManager saveDataManager = Singleton<SaveDataManager>.Instance;
+		DataManager dataManager = Singleton<DataManager>.Instance;
+		ModeData selectMode = dataManager.stage.m_selectModeData;
+		StageData selectStage = dataManager.stage.m_selectStageData;
+		DailyMissionData selectMission = dataManager.dailyMission.m_selectDailyMission;
+		DailyMissionStageData selectMissionStage = dataManager.dailyMission.m_selectDailyMissionStage;
 
 		saveDataManager.saveGameData = gameData;
 		saveDataManager.dailygift.saveDailyGiftData = dailyGiftData;
@@ -55,8 +60,6 @@ public class SaveGoogleCloudData
 		saveDataManager.sound.CheckSaveData();
 		saveDataManager.mypage.CheckSaveData();
 
-		DataManager dataManager = Singleton<DataManager>.Instance;
-
 		dataManager.dailygift.SetData();
 		dataManager.SetData();
 		dataManager.stage.SetData();
@@ -65,6 +68,20 @@ public class SaveGoogleCloudData
 		dataManager.skin.SetData();
 		dataManager.sound.SetData();
 		dataManager.mypage.SetData();
+
+		if (selectStage != null)
+		{
+			dataManager.stage.SelectModeType(selectMode.type);
+			dataManager.stage.SelectThemeIndex(selectStage.themeIndex);
+			dataManager.stage.SelectStageIndex(selectStage.index);
+		}
+
+		if (selectMission != null)
+		{
+			dataManager.dailyMission.SetSelectDailyMission(selectMission.type);
+			dataManager.dailyMission.SetSelectDailyMissionStage(dataManager.dailyMission.m_selectDailyMission.GetDailyMissionStageDataByIndex(selectMissionStage.index));
+		}
+
 		dataManager.CheckNewDay();
 		dataManager.SetRemoveAD(isRemoveAD || dataManager.isRemoveAD);
 
